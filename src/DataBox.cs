@@ -1,0 +1,122 @@
+using DotnetEdsNIFParse.NIFParseWrap;
+using System;
+
+namespace CalsaRia
+{
+    /// <summary>
+    /// Data box tagged "DATA" that holds a single NSET settings set as a serialized child entry.
+    /// </summary>
+    [Serializable]
+    public class DataBox : AbsBox
+    {
+        protected override string boxType
+        {
+            get
+            {
+                return "DATA";
+            }
+        }
+        private NsetBox nset;
+
+        public DataBox()
+        {
+            containerId = ContainerID.CTID_WFTUTIL_DATA;
+        }
+        /// <summary>
+        /// This constructor only sets the private field. It neither sets containerId nor stores the
+        /// set as a child entry, so Nset and the Description properties still read from child data.
+        /// </summary>
+        public DataBox(NsetBox inNset)
+        {
+            nset = inNset;
+        }
+
+        // nset
+        public NsetBox Nset
+        {
+            get
+            {
+                return (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+            }
+            set
+            {
+                SetNewData(ContainerID.CTID_WFTUTIL_NSET, value);
+            }
+        }
+
+        public bool IsValid
+        {
+            get
+            {
+                // Validity follows the private field, not the stored child entry. A box built with
+                // the parameterless constructor is therefore never valid.
+                if (nset == null)
+                {
+                    return false;
+                }
+                return (base.IsValid && nset.IsValid);
+            }
+        }
+
+        // 取得したNSETの情報を表示するためにDataManagerに入っているNSETを置き換える。
+        public void PrepareNsetBox()
+        {
+            // Each read deserializes a fresh object, so the instance given to DataManager is
+            // separate from the stored data.
+            NsetBox tempNset = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+            if (tempNset != null)
+            {
+                DataManager.Instance.SavedNset = tempNset;
+                tempNset.PrepareNwstAndActsBox();
+            }
+        }
+        public override string Description
+        {
+            get
+            {
+                NsetBox temp = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+                if (temp != null)
+                {
+                    return temp.Description;
+                }
+                return "nset : not found.";
+
+            }
+        }
+        public string DescriptionTag
+        {
+            get
+            {
+                NsetBox temp = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+                if (temp != null)
+                {
+                    return temp.DescriptionTag;
+                }
+                return "nset : not found.";
+
+            }
+        }
+
+        public string DescriptionData
+        {
+            get
+            {
+                NsetBox temp = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+                if (temp != null)
+                {
+                    return temp.DescriptionData;
+                }
+                return "nset : not found.";
+
+            }
+        }
+        /// <summary>
+        /// Compares only the NSET contents. Both boxes must hold one, because NsetBox.IsMatchBox
+        /// reads the properties of its arguments.
+        /// </summary>
+        public static bool IsMatchBox(DataBox box1, DataBox box2)
+        {
+            return NsetBox.IsMatchBox(box1.Nset, box2.Nset);
+        }
+    }
+}
