@@ -1,38 +1,12 @@
-using System.Reflection;
 using System.Xml.Serialization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalsaRia.Properties;
-using CalsaRia.Settings;
 
 namespace CalsaRia
 {
     public partial class App : Application
     {
-        /// <summary>
-        /// アプリケーションのエントリポイントです.
-        /// </summary>
-        public App()
-        {
-            // Styles are registered before the start page is built, so the page can look them up
-            // by key as soon as it is created.
-            InitializeComponent();
-
-            //// アプリケーションリソースの初期化
-            if (!ApplicationResource.InitializeApplicationResource(
-                Assembly.GetExecutingAssembly(),
-                CalsaRia.Properties.Resources.Application))
-            {
-                // When resource setup fails, MainPage is never assigned and the constructor ends
-                // with no page set.
-                return;
-            }
-
-            // The start page is created only after the resources above have been set up
-            // successfully.
-            MainPage = new UtilityBELRENO.Views.TopPage();
-        }
-
         /// <summary>
         /// Builds every shared style under a fixed key that the views refer to by name. Each key
         /// may be added only once, because adding the same key twice to a ResourceDictionary

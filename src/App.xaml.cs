@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using com.selnevel.eos;
+using com.canon.eos;
 using System;
 using System.Xml.Linq;
 using System.Xml.Serialization;
@@ -27,7 +27,7 @@ namespace CalsaRia
             // Pages created later read Properties.Resources with this culture.
             if(runtimePlatform.Equals("macOS")){
                 CultureInfo culture = DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
-                Properties.Resources.Culture = culture;
+                CalsaRia.Properties.Resources.Culture = culture;
                 DependencyService.Get<ILocalize>().SetLocale(culture);
             }
             // The initialize result is kept in err. Startup goes on to restore data and show the

@@ -1,6 +1,6 @@
 using System;
 
-using DotnetEdsNIFParse.NIFParseWrap;
+using static DotnetEdsNIFParse.NIFParseWrap;
 using CalsaRia.Properties;
 
 namespace CalsaRia

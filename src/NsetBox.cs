@@ -1,5 +1,5 @@
-using DotnetEdsNIFParse.NIFParseWrap;
-using UtilityClassLibrary.Sources;
+using static DotnetEdsNIFParse.NIFParseWrap;
+using DotnetEdsNIFParse;
 using System;
 using System.Collections.Generic;
 using System.Text;

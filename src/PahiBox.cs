@@ -1,5 +1,5 @@
 using System;
-using DotnetEdsNIFParse.NIFParseWrap;
+using static DotnetEdsNIFParse.NIFParseWrap;
 using static CalsaRia.Properties.Resources;
 
 namespace CalsaRia

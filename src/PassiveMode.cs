@@ -1,7 +1,7 @@
 using System;
 using CalsaRia.Properties;
 
-using DotnetEdsNIFParse.NIFParseWrap;
+using static DotnetEdsNIFParse.NIFParseWrap;
 
 namespace CalsaRia
 {

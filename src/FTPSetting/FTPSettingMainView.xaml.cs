@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalsaRia.ActsEdit;
-using CalsaRia.PropertyTableList;
-using CalsaRia.ExternalIfs;
 using AppResources = CalsaRia.Properties.Resources;
 
 namespace CalsaRia.FTPSetting
@@ -303,5 +301,14 @@ namespace CalsaRia.FTPSetting
             entry.Style = style;
             return entry;
         }
+
+        // SKELETON: handlers to be implemented
+        private void Picker_FtpModeChanged(object sender, System.EventArgs e) { }
+        private void Picker_FtpsTrustChanged(object sender, System.EventArgs e) { }
+        private void OnReferCertFile(object sender, System.EventArgs e) { }
+        private void OnReferFtpServer(object sender, System.EventArgs e) { }
+        private void Picker_LoginMethodChanged(object sender, System.EventArgs e) { }
+        private void OnSelectFtpProxySetting(object sender, System.EventArgs e) { }
+        private void Entry_Unfocused(object sender, FocusEventArgs e) { }
     }
 }

@@ -340,5 +340,15 @@ namespace CalsaRia.TCPIPSetting
             picker.SelectedIndexChanged += selectedIndexChanged;
             return picker;
         }
+
+        // SKELETON: handlers to be implemented
+        private void OnChangeIPv6UseChoice(object sender, EventArgs e) { }
+        private void OnChangeIPv4AutoOrManualChoice(object sender, EventArgs e) { }
+        private void OnChangeIPv4DNSChoice(object sender, EventArgs e) { }
+        private void OnChangeIPv6AutoOrManualChoice(object sender, EventArgs e) { }
+        private void OnChangeIPv6DNSChoice(object sender, EventArgs e) { }
+        private void OnCancelButtonClicked(object sender, EventArgs e) { }
+        private void OnSaveButtonClicked(object sender, EventArgs e) { }
+        private void Entry_Unfocused(object sender, FocusEventArgs e) { }
     }
 }

@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using System.IO;
-using CalsaRia.Top.Service;
 
 namespace CalsaRia.Top
 {
@@ -11,6 +10,50 @@ namespace CalsaRia.Top
         /// before then.
         /// </summary>
         static IFileManager fm = DependencyService.Get<IFileManager>();
+
+        /// <summary>
+        /// 設定ファイルを読み込み、設定データ一覧に追加する
+        /// </summary>
+        public static ENSTError ReadFromFile()
+        {
+            ENSTError error = fm.FilepathForRead(null, out string path);
+            if (error.ErrorCode != ENSTError.ERROR_CODE.ENST_ERROR_OK || path == null)
+            {
+                return error;
+            }
+
+            NifBox nifData = null;
+            byte[] binary = null;
+            try
+            {
+                binary = File.ReadAllBytes(path);
+                nifData = NifBox.Decode(binary);
+            }
+            catch (IOException)
+            {
+            }
+            catch (System.UnauthorizedAccessException)
+            {
+            }
+            if (nifData == null)
+            {
+                error.ErrorCode = ENSTError.ERROR_CODE.ENST_ERROR_FILE_INVALID_DATA;
+                return error;
+            }
+
+            var ds = DataManager.Instance.SettingDataStore;
+            foreach (SettingData registered in ds.DataList)
+            {
+                if (DataBox.IsMatchBox(registered.NifData.Data, nifData.Data))
+                {
+                    error.ErrorCode = ENSTError.ERROR_CODE.ENST_ERROR_FILE_ALREADY_EXIST_SAME_DATA;
+                    return error;
+                }
+            }
+
+            ds.Select(new SettingData(nifData, binary, path));
+            return error;
+        }
 
         public static ENSTError WriteToFile()
         {

@@ -38,10 +38,10 @@ namespace CalsaRia.Top
 
             //データ削除
             if (await CommonMessageUtil.DisplayAlertDialog(
-                Resources.TopAppSetting_Button_DeleteSetting, 
-                Resources.TopAppSetting_Msg_DeleteConfirm,
-                Resources.COMMON_Button_OK, 
-                Resources.COMMON_Button_Cancel))
+                Properties.Resources.TopAppSetting_Button_DeleteSetting, 
+                Properties.Resources.TopAppSetting_Msg_DeleteConfirm,
+                Properties.Resources.COMMON_Button_OK, 
+                Properties.Resources.COMMON_Button_Cancel))
             {
                 //データ削除
                 DeleteAppSetting();

@@ -1,11 +1,7 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CalsaRia.PageView;
-using CalsaRia.Data;
 using CalsaRia.Properties;
-using CalsaRia.Debugging;
-using CalsaRia.Component;
 
 namespace CalsaRia.Top
 {
@@ -36,16 +32,16 @@ namespace CalsaRia.Top
             switch (error.ErrorCode)
             {
                 case ENSTError.ERROR_CODE.ENST_ERROR_OK:
-                await CommonMessageUtil.DisplayAlertDialog(Resources.TopFile_Button_Open_NWST_File, Resources.COMMON_Msg_Success, Resources.COMMON_Button_OK);
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.TopFile_Button_Open_NWST_File, Properties.Resources.COMMON_Msg_Success, Properties.Resources.COMMON_Button_OK);
                     break;
                 case ENSTError.ERROR_CODE.ENST_ERROR_FILE_ALREADY_EXIST_SAME_DATA:
-                await CommonMessageUtil.DisplayAlertDialog(Resources.TopFile_Button_Open_NWST_File, Resources.TopFile_Msg_AlreadyRegisterd, Resources.COMMON_Button_OK);
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.TopFile_Button_Open_NWST_File, Properties.Resources.TopFile_Msg_AlreadyRegisterd, Properties.Resources.COMMON_Button_OK);
                     break;
                 // A cancelled file picker shows no dialog at all.
                 case ENSTError.ERROR_CODE.ENST_ERROR_FILE_CANCEL:
                     break;
                 default:
-                await CommonMessageUtil.DisplayAlertDialog(Resources.TopFile_Button_Open_NWST_File, Resources.TopFile_Msg_ReadFileErr, Resources.COMMON_Button_OK);
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.TopFile_Button_Open_NWST_File, Properties.Resources.TopFile_Msg_ReadFileErr, Properties.Resources.COMMON_Button_OK);
                     break;
             }
         }
@@ -60,11 +56,11 @@ namespace CalsaRia.Top
             // With no selected data, or selected data without a binary, there is nothing to write,
             // so the save stops here before the length notice.
             if (DataManager.Instance.SettingDataStore.SelectedData?.Binary == null) {
-                await CommonMessageUtil.DisplayAlertDialog(Resources.TopFile_Button_Save_NWST_File, Resources.TopFile_Msg_FileWriteError, Resources.COMMON_Button_OK);
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.TopFile_Button_Save_NWST_File, Properties.Resources.TopFile_Msg_FileWriteError, Properties.Resources.COMMON_Button_OK);
                 return;
             }
             if(isShowAlertMsg) {
-                    await CommonMessageUtil.DisplayAlertDialog(Resources.TopFile_Button_Save_NWST_File, Resources.FileManager_Seve_NameLength_Alert, Resources.COMMON_Button_OK);
+                    await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.TopFile_Button_Save_NWST_File, Properties.Resources.FileManager_Seve_NameLength_Alert, Properties.Resources.COMMON_Button_OK);
                 // Cleared only after the notice has been awaited, so a save that stops at the
                 // check above still leaves the notice pending for the next attempt.
                 isShowAlertMsg = false;
@@ -74,14 +70,14 @@ namespace CalsaRia.Top
                 case ENSTError.ERROR_CODE.ENST_ERROR_FILE_CANCEL:
                     break;
                 case ENSTError.ERROR_CODE.ENST_ERROR_OK:
-                await CommonMessageUtil.DisplayAlertDialog(Resources.TopFile_Button_Save_NWST_File, Resources.COMMON_Msg_Success, Resources.COMMON_Button_OK);
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.TopFile_Button_Save_NWST_File, Properties.Resources.COMMON_Msg_Success, Properties.Resources.COMMON_Button_OK);
                     break;
                 case ENSTError.ERROR_CODE.ENST_ERROR_FILE_PERMISSION_ERROR:
-                await CommonMessageUtil.DisplayAlertDialog(Resources.TopFile_Button_Save_NWST_File, Resources.TopFile_Msg_FileWriteError_Permission, Resources.COMMON_Button_OK);
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.TopFile_Button_Save_NWST_File, Properties.Resources.TopFile_Msg_FileWriteError_Permission, Properties.Resources.COMMON_Button_OK);
                     break;
                 // Any code not handled above gets the general write error message.
                 default:
-                await CommonMessageUtil.DisplayAlertDialog(Resources.TopFile_Button_Save_NWST_File, Resources.TopFile_Msg_FileWriteError, Resources.COMMON_Button_OK);
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.TopFile_Button_Save_NWST_File, Properties.Resources.TopFile_Msg_FileWriteError, Properties.Resources.COMMON_Button_OK);
                     break;
             }
         }

@@ -1,13 +1,8 @@
 using System;
-using CalsaRia.PageView;
-using CalsaRia.Data;
-using CalsaRia.Config;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalsaRia.Properties;
-using CalsaRia.Debugging;
 using System.Diagnostics;
-using CalsaRia.Component;
 
 namespace CalsaRia.Top
 {
@@ -33,7 +28,7 @@ namespace CalsaRia.Top
             // closed once the dialog is dismissed.
             if (DataManager.Instance.initializeDataError.ErrorCode == ENSTError.ERROR_CODE.ENST_ERROR_APP_REQUIRE_UPDATE)
             {
-                await CommonMessageUtil.DisplayAlertDialog(Resources.App_Msg_NewFormatDataFound, Resources.App_Msg_ExitApp, Resources.COMMON_Button_OK);
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.App_Msg_NewFormatDataFound, Properties.Resources.App_Msg_ExitApp, Properties.Resources.COMMON_Button_OK);
                 Process.GetCurrentProcess().CloseMainWindow();
             }
         }

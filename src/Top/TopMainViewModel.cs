@@ -182,7 +182,7 @@ namespace CalsaRia.Top
 		/// </summary>
 		public void EditData()
 		{
-
+			SelectedItem?.NifData.Data.PrepareNsetBox();
 		}
 
 		/// <summary>

@@ -1,0 +1,8 @@
+// SKELETON: to be implemented
+namespace CalsaRia.BrowserRemoteSetting
+{
+    class BrowserRemoteSettingViewModel
+    {
+        public void Save() { }
+    }
+}

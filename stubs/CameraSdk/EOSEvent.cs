@@ -1,0 +1,37 @@
+// Stand-in for the camera SDK (simulated cameras from files), written from the app's callers:
+// the event type the app's listener receives. The stand-in never raises events.
+namespace com.canon.eos
+{
+    /// <summary>
+    /// An event from EOSCore: its id and its argument (the detect list or an EOSCamera).
+    /// </summary>
+    public class EOSEvent
+    {
+        public enum EventType
+        {
+            OBJECT_EVENT,
+        }
+
+        public enum EventID
+        {
+            CAMERADETECT,
+            CAMERACONNECT,
+            CAMERADISCONNECT,
+        }
+
+        private readonly EventID eventId;
+
+        internal EOSEvent(EventID eventId, object eventArg)
+        {
+            this.eventId = eventId;
+            EventArg = eventArg;
+        }
+
+        public object EventArg { get; }
+
+        public EventID getEventID()
+        {
+            return eventId;
+        }
+    }
+}
