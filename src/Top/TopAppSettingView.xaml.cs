@@ -46,6 +46,7 @@ namespace CalsaRia.Top
                 //データ削除
                 DeleteAppSetting();
             }
+            Application.Current.MainPage.IsEnabled = true;
         }
 
         ///****************************************************************
