@@ -44,14 +44,17 @@ namespace CalsaRia
 
         public ObservableCollection<T> DataList { get; } = new ObservableCollection<T>();
 
+        /// <summary>
+        /// 選択中のデータ（一覧から消えたデータは選択されていない）
+        /// </summary>
         public T SelectedData
         {
-            get { return selectedData; }
+            get { return isNewData || (selectedData != null && IndexOf(selectedData) != -1) ? selectedData : null; }
         }
 
         public int SelectedIndex
         {
-            get { return selectedData == null ? -1 : IndexOf(selectedData); }
+            get { return SelectedData == null ? -1 : IndexOf(SelectedData); }
         }
 
         public bool IsDataEmpty
@@ -60,16 +63,20 @@ namespace CalsaRia
         }
 
         /// <summary>
-        /// 同じ識別子のデータが一覧に無ければ追加し、一覧の方を選択する
+        /// 同じ識別子のデータが一覧に無ければ追加し、一覧の方を選択する（null は選択を変えない）
         /// </summary>
         public void Select(T item)
         {
+            if (item == null)
+            {
+                return;
+            }
             isNewData = false;
-            if (item != null && IndexOf(item) == -1)
+            if (IndexOf(item) == -1)
             {
                 DataList.Add(item);
             }
-            selectedData = item == null ? null : DataList[IndexOf(item)];
+            selectedData = DataList[IndexOf(item)];
         }
 
         /// <summary>

@@ -82,11 +82,11 @@ namespace com.canon.eos
             {
                 return null;
             }
-            if (EdsCfpGetContainer(root, ContainerID.DATA, out IntPtr data) != ErrorCode.NONE)
+            if (EdsCfpGetContainer(root, ContainerID.DATA, out IntPtr data) != ErrorCode.NONE || data == IntPtr.Zero)
             {
                 return null;
             }
-            if (EdsCfpGetContainer(data, ContainerID.NSET, out IntPtr nset) != ErrorCode.NONE)
+            if (EdsCfpGetContainer(data, ContainerID.NSET, out IntPtr nset) != ErrorCode.NONE || nset == IntPtr.Zero)
             {
                 return null;
             }

@@ -15,23 +15,25 @@ using Xamarin.Forms.Internals;
 namespace CalsaRia.Host
 {
     /// <summary>
-    /// The UI thread: work posted here runs on the thread that calls ConsoleHost.Start/Execute, when the host
-    /// drains the queue. It counts running async void methods so the host knows when handlers are done.
+    /// The UI thread: posted work runs on the thread that calls ConsoleHost.Start/Execute when the host drains
+    /// the queue. Counts running async void methods, so the host knows when event handlers are done.
     /// </summary>
     public sealed class UiContext : SynchronizationContext
     {
-        private readonly ConcurrentQueue<(SendOrPostCallback Callback, object State)> queue = new ConcurrentQueue<(SendOrPostCallback, object)>();
+        private readonly ConcurrentQueue<Action> queue = new ConcurrentQueue<Action>();
         private readonly AutoResetEvent signal = new AutoResetEvent(false);
         private int operations;
 
         public Thread Thread { get; set; }
         public int RunningOperations => Volatile.Read(ref operations);
+        /// <summary>Device.StartTimer callbacks: run once when a command's work is done.</summary>
         public List<Func<bool>> Timers { get; } = new List<Func<bool>>();
+        /// <summary>Animation tickers: run in rounds while the host drains.</summary>
         public List<Func<bool>> Tickers { get; } = new List<Func<bool>>();
 
         public override void Post(SendOrPostCallback d, object state)
         {
-            queue.Enqueue((d, state));
+            queue.Enqueue(() => d(state));
             signal.Set();
         }
 
@@ -44,51 +46,30 @@ namespace CalsaRia.Host
             }
             using (var done = new ManualResetEventSlim())
             {
-                Exception error = null;
                 Post(_ =>
                 {
                     try
                     {
                         d(state);
                     }
-                    catch (Exception e)
+                    finally
                     {
-                        error = e;
+                        done.Set();
                     }
-                    done.Set();
                 }, null);
                 done.Wait();
-                if (error != null)
-                {
-                    throw new TargetInvocationException(error);
-                }
             }
         }
 
         public override SynchronizationContext CreateCopy() => this;
         public override void OperationStarted() => Interlocked.Increment(ref operations);
         public override void OperationCompleted() => Interlocked.Decrement(ref operations);
-
-        public bool TryTake(out Action work)
-        {
-            work = null;
-            if (!queue.TryDequeue(out var item))
-            {
-                return false;
-            }
-            work = () => item.Callback(item.State);
-            return true;
-        }
-
+        public bool TryTake(out Action work) => queue.TryDequeue(out work);
         public void WaitForWork(int milliseconds) => signal.WaitOne(milliseconds);
 
-        /// <summary>Runs each callback once, dropping those that return false.</summary>
+        /// <summary>Runs each callback once, dropping those that return false; false if there were none.</summary>
         public static bool RunAll(List<Func<bool>> callbacks, Action<Exception> onError)
         {
-            if (callbacks.Count == 0)
-            {
-                return false;
-            }
             foreach (var callback in callbacks.ToArray())
             {
                 bool again = false;
@@ -105,7 +86,7 @@ namespace CalsaRia.Host
                     callbacks.Remove(callback);
                 }
             }
-            return true;
+            return callbacks.Count > 0;
         }
     }
 
@@ -121,49 +102,36 @@ namespace CalsaRia.Host
         public void BeginInvokeOnMainThread(Action action) => Ui?.Post(_ => action(), null);
         public Ticker CreateTicker() => new HostTicker();
         public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
-
         public string GetHash(string input) => GetMD5Hash(input);
 
         public string GetMD5Hash(string input)
         {
             using (var md5 = MD5.Create())
             {
-                var builder = new StringBuilder();
-                foreach (var b in md5.ComputeHash(Encoding.UTF8.GetBytes(input)))
-                {
-                    builder.Append(b.ToString("x2"));
-                }
-                return builder.ToString();
+                return BitConverter.ToString(md5.ComputeHash(Encoding.UTF8.GetBytes(input))).Replace("-", "").ToLowerInvariant();
             }
         }
 
-        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes) => size switch
         {
-            switch (size)
-            {
-                case NamedSize.Micro: return 10;
-                case NamedSize.Small: case NamedSize.Caption: return 12;
-                case NamedSize.Medium: return 16;
-                case NamedSize.Large: case NamedSize.Subtitle: return 20;
-                case NamedSize.Title: case NamedSize.Header: return 24;
-                default: return 14;
-            }
-        }
+            NamedSize.Micro => 10,
+            NamedSize.Small or NamedSize.Caption => 12,
+            NamedSize.Medium => 16,
+            NamedSize.Large or NamedSize.Subtitle => 20,
+            NamedSize.Title or NamedSize.Header => 24,
+            _ => 14,
+        };
 
         public Color GetNamedColor(string name) => Color.Default;
         public Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken) => Task.FromResult<Stream>(null);
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("No isolated storage in the console host.");
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException("no isolated storage in the console host");
         public void OpenUriAction(Uri uri) => ConsoleHost.Current?.WriteLine("(open uri: " + uri + ")");
         public void StartTimer(TimeSpan interval, Func<bool> callback) => Ui?.Timers.Add(callback);
-        public void QuitApplication() => ConsoleHost.Current?.WriteLine("(quit requested by the app)");
-
-        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint)
-        {
-            return new SizeRequest(new Size(100, 20));
-        }
+        public void QuitApplication() => ConsoleHost.Current?.WriteLine("(the app asked to quit)");
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) => new SizeRequest(new Size(100, 20));
     }
 
-    /// <summary>Animation ticker: while enabled, each idle round of the host advances animations by a second.</summary>
+    /// <summary>Animation ticker: while enabled, every drain round advances animations by one second.</summary>
     public sealed class HostTicker : Ticker
     {
         private bool enabled;

@@ -9,61 +9,47 @@ using Xamarin.Forms;
 
 namespace CalsaRia.Host
 {
-    /// <summary>One visible element of the last render.</summary>
+    /// <summary>One visible element of a render.</summary>
     public sealed class ScreenItem
     {
         public int Number { get; set; }
         public VisualElement Element { get; set; }
         public string Kind { get; set; }
-        public string Name => string.IsNullOrEmpty(Element.StyleId) ? null : Element.StyleId;
         public string Text { get; set; }
-        public bool Enabled { get; set; }
+        public string Name => string.IsNullOrEmpty(Element.StyleId) ? null : Element.StyleId;
     }
 
-    /// <summary>An alert, action sheet or prompt waiting for "answer".</summary>
+    /// <summary>An alert, action sheet or prompt waiting for "answer"; Resolve gets the button and the text.</summary>
     public sealed class Dialog
     {
-        public Dialog(string kind, string title, string message, IEnumerable<string> buttons, bool takesText,
-            string text, bool isPassword, Action<string, string> resolve)
-        {
-            Kind = kind;
-            Title = title;
-            Message = message;
-            Buttons = buttons.Where(b => b != null).ToList();
-            TakesText = takesText;
-            Text = text ?? "";
-            IsPassword = isPassword;
-            Resolve = resolve;
-        }
-
-        public string Kind { get; }
-        public string Title { get; }
-        public string Message { get; }
-        public List<string> Buttons { get; }
-        public bool TakesText { get; }
-        public string Text { get; }
-        public bool IsPassword { get; }
+        public string Kind { get; set; }
+        public string Title { get; set; }
+        public string Message { get; set; }
+        public List<string> Buttons { get; set; }
+        public bool TakesText { get; set; }
+        public string Text { get; set; } = "";
+        public bool IsPassword { get; set; }
         public int MaxLength { get; set; } = int.MaxValue;
-        public Action<string, string> Resolve { get; }
+        public Action<string, string> Resolve { get; set; }
+
+        public static List<string> List(IEnumerable<string> buttons) => buttons.Where(b => b != null).ToList();
 
         public string Render()
         {
-            var sb = new StringBuilder();
-            sb.Append("Dialog (").Append(Kind).Append("): ").Append(Title ?? "").Append('\n');
+            var sb = new StringBuilder("Dialog (" + Kind + "): " + Title);
             if (!string.IsNullOrEmpty(Message))
             {
-                sb.Append("  ").Append(Message.Replace("\r", "").Replace("\n", "\n  ")).Append('\n');
+                sb.Append("\n  ").Append(Message.Replace("\r", "").Replace("\n", "\n  "));
             }
             if (TakesText)
             {
-                sb.Append("  Text: \"").Append(IsPassword ? new string('*', Text.Length) : Text).Append("\"\n");
+                sb.Append("\n  Text: ").Append(ScreenRenderer.Quote(IsPassword ? new string('*', (Text ?? "").Length) : Text));
             }
             for (int i = 0; i < Buttons.Count; i++)
             {
-                sb.Append(string.Format("{0,3}. Button \"{1}\"\n", i + 1, Buttons[i]));
+                sb.Append(string.Format("\n{0,3}. Button \"{1}\"", i + 1, Buttons[i]));
             }
-            sb.Append(TakesText ? "(answer <button> <text>)" : "(answer <button>)");
-            return sb.ToString();
+            return sb.Append(TakesText ? "\n(answer <button> <text>)" : "\n(answer <button>)").ToString();
         }
     }
 
@@ -82,34 +68,25 @@ namespace CalsaRia.Host
 
         public static string Render(Page page, List<ScreenItem> items)
         {
-            var sb = new StringBuilder();
-            sb.Append("Page: ").Append(page == null ? "(none)" : page.GetType().Name);
+            var sb = new StringBuilder("Page: " + (page == null ? "(none)" : page.GetType().Name));
             if (!string.IsNullOrEmpty(page?.Title))
             {
-                sb.Append(" \"").Append(page.Title).Append('"');
+                sb.Append(' ').Append(Quote(page.Title));
             }
             foreach (var item in items)
             {
-                sb.Append('\n').Append(string.Format("{0,3}. {1}", item.Number, item.Kind));
-                if (item.Name != null)
-                {
-                    sb.Append(' ').Append(item.Name);
-                }
-                sb.Append(' ').Append(item.Text);
-                if (!item.Enabled)
-                {
-                    sb.Append(" (disabled)");
-                }
+                sb.Append(string.Format("\n{0,3}. {1}", item.Number, item.Kind)).Append(item.Name == null ? "" : " " + item.Name)
+                    .Append(' ').Append(item.Text).Append(InTree(item.Element, e => e.IsEnabled) ? "" : " (disabled)");
             }
             return sb.ToString();
         }
 
-        /// <summary>True when the element and every parent up to the window are enabled.</summary>
-        public static bool IsEnabledInTree(Element element)
+        /// <summary>True when the test holds for the element and every parent up to the window.</summary>
+        public static bool InTree(Element element, Func<VisualElement, bool> test)
         {
             for (var e = element; e != null; e = e.Parent)
             {
-                if (e is VisualElement ve && !ve.IsEnabled)
+                if (e is VisualElement ve && !test(ve))
                 {
                     return false;
                 }
@@ -117,20 +94,7 @@ namespace CalsaRia.Host
             return true;
         }
 
-        public static bool IsVisibleInTree(Element element)
-        {
-            for (var e = element; e != null; e = e.Parent)
-            {
-                if (e is VisualElement ve && !ve.IsVisible)
-                {
-                    return false;
-                }
-            }
-            return true;
-        }
-
-        /// <summary>Displayed text of a picker item: the platform shows Picker.Items (ItemDisplayBinding applied).</summary>
-        public static List<string> PickerItems(Picker picker) => picker.Items.ToList();
+        public static string Quote(string s) => "\"" + (s ?? "").Replace("\r", "").Replace("\n", "\\n") + "\"";
 
         private static void Walk(Element element, List<ScreenItem> items)
         {
@@ -140,17 +104,10 @@ namespace CalsaRia.Host
                 {
                     return;
                 }
-                string text = Describe(ve, out string kind);
+                var (kind, text) = Describe(ve);
                 if (kind != null)
                 {
-                    items.Add(new ScreenItem
-                    {
-                        Number = items.Count + 1,
-                        Element = ve,
-                        Kind = kind,
-                        Text = text,
-                        Enabled = IsEnabledInTree(ve),
-                    });
+                    items.Add(new ScreenItem { Number = items.Count + 1, Element = ve, Kind = kind, Text = text });
                     return;
                 }
             }
@@ -160,58 +117,27 @@ namespace CalsaRia.Host
             }
         }
 
-        private static string Quote(string s) => "\"" + (s ?? "").Replace("\r", "").Replace("\n", "\\n") + "\"";
-
-        /// <summary>Kind and text of a control; kind null for containers and decorations.</summary>
-        private static string Describe(VisualElement e, out string kind)
+        /// <summary>Kind and shown value of a control; no kind for containers and decorations.</summary>
+        private static (string Kind, string Text) Describe(VisualElement e) => e switch
         {
-            kind = null;
-            switch (e)
-            {
-                case Button b:
-                    kind = "Button";
-                    return Quote(b.Text);
-                case Label l:
-                    kind = "Label";
-                    return Quote(l.Text ?? l.FormattedText?.ToString());
-                case Entry en:
-                    kind = "Entry";
-                    return Quote(en.IsPassword ? new string('*', (en.Text ?? "").Length) : en.Text)
-                        + (en.IsReadOnly ? " (read-only)" : "");
-                case Editor ed:
-                    kind = "Editor";
-                    return Quote(ed.Text);
-                case Picker p:
-                    kind = "Picker";
-                    var names = PickerItems(p);
-                    string selected = p.SelectedIndex >= 0 && p.SelectedIndex < names.Count ? Quote(names[p.SelectedIndex]) : "(none)";
-                    return selected + " [" + string.Join(" | ", names) + "]";
-                case DatePicker d:
-                    kind = "DatePicker";
-                    return Quote(d.Date.ToString(string.IsNullOrEmpty(d.Format) ? "d" : d.Format));
-                case Switch s:
-                    kind = "Switch";
-                    return s.IsToggled ? "on" : "off";
-                case CheckBox c:
-                    kind = "CheckBox";
-                    return c.IsChecked ? "[x]" : "[ ]";
-                case ActivityIndicator a:
-                    kind = "ActivityIndicator";
-                    return a.IsRunning ? "running" : "stopped";
-                case ListView lv:
-                    kind = "ListView";
-                    return ItemsText(lv.ItemsSource, lv.SelectedItem);
-                case ItemsView iv:
-                    kind = "CollectionView";
-                    return ItemsText(iv.ItemsSource, (iv as SelectableItemsView)?.SelectedItem);
-            }
-            return null;
-        }
+            Button b => ("Button", Quote(b.Text)),
+            Label l => ("Label", Quote(l.Text ?? l.FormattedText?.ToString())),
+            Entry en => ("Entry", Quote(en.IsPassword ? new string('*', (en.Text ?? "").Length) : en.Text) + (en.IsReadOnly ? " (read-only)" : "")),
+            Editor ed => ("Editor", Quote(ed.Text)),
+            // The platform shows Picker.Items: the items' texts through ItemDisplayBinding (else ToString()).
+            Picker p => ("Picker", (p.SelectedIndex >= 0 && p.SelectedIndex < p.Items.Count ? Quote(p.Items[p.SelectedIndex]) : "(none)")
+                + " [" + string.Join(" | ", p.Items) + "]"),
+            Switch s => ("Switch", s.IsToggled ? "on" : "off"),
+            CheckBox c => ("CheckBox", c.IsChecked ? "[x]" : "[ ]"),
+            ActivityIndicator a => ("ActivityIndicator", a.IsRunning ? "running" : "stopped"),
+            ListView lv => ("ListView", ItemsText(lv.ItemsSource, lv.SelectedItem)),
+            ItemsView iv => ("CollectionView", ItemsText(iv.ItemsSource, (iv as SelectableItemsView)?.SelectedItem)),
+            _ => (null, null),
+        };
 
         private static string ItemsText(IEnumerable source, object selected)
         {
-            var texts = (source ?? new object[0]).Cast<object>()
-                .Select(o => (o == selected && o != null ? "*" : "") + o);
+            var texts = (source ?? new object[0]).Cast<object>().Select(o => (o != null && o == selected ? "*" : "") + o);
             return "[" + string.Join(" | ", texts) + "]";
         }
     }

@@ -2,10 +2,8 @@
 // asks DependencyService for. File dialogs and prompts are answered on the host's console.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using System.Threading.Tasks;
 
 namespace CalsaRia.Host
@@ -100,8 +98,12 @@ namespace CalsaRia.Host
                 done.SetResult(new EntryAleartResult { PressedButtonTitle = calcel, Text = "" });
                 return done.Task;
             }
-            host.OpenDialog(new Dialog("prompt", title, message, new[] { accepte, calcel }, true, "", isPassword,
-                (button, text) => done.TrySetResult(new EntryAleartResult { PressedButtonTitle = button, Text = text })));
+            host.OpenDialog(new Dialog
+            {
+                Kind = "prompt", Title = title, Message = message, Buttons = Dialog.List(new[] { accepte, calcel }),
+                TakesText = true, IsPassword = isPassword,
+                Resolve = (button, text) => done.TrySetResult(new EntryAleartResult { PressedButtonTitle = button, Text = text }),
+            });
             return done.Task;
         }
     }
@@ -109,16 +111,5 @@ namespace CalsaRia.Host
     public sealed class HostAppVersion : IAppVersion
     {
         public string GetAppVersionString() => typeof(HostAppVersion).Assembly.GetName().Version.ToString();
-    }
-
-    public sealed class HostLocalize : ILocalize
-    {
-        public CultureInfo GetCurrentCultureInfo() => CultureInfo.CurrentUICulture;
-
-        public void SetLocale(CultureInfo cl)
-        {
-            Thread.CurrentThread.CurrentCulture = cl;
-            Thread.CurrentThread.CurrentUICulture = cl;
-        }
     }
 }
