@@ -35,7 +35,7 @@ namespace CalsaRia
         private readonly Func<T, object> idOf;
         private T selectedData;
         private T previousData;
-        private bool isNewData;
+        private T newData;
 
         public DataStore(Func<T, object> inIdOf)
         {
@@ -49,12 +49,12 @@ namespace CalsaRia
         /// </summary>
         public T SelectedData
         {
-            get { return isNewData || (selectedData != null && IndexOf(selectedData) != -1) ? selectedData : null; }
+            get { return selectedData != null && IndexOf(selectedData) != -1 ? selectedData : null; }
         }
 
         public int SelectedIndex
         {
-            get { return SelectedData == null ? -1 : IndexOf(SelectedData); }
+            get { return selectedData == null ? -1 : IndexOf(selectedData); }
         }
 
         public bool IsDataEmpty
@@ -71,7 +71,6 @@ namespace CalsaRia
             {
                 return;
             }
-            isNewData = false;
             if (IndexOf(item) == -1)
             {
                 DataList.Add(item);
@@ -80,16 +79,15 @@ namespace CalsaRia
         }
 
         /// <summary>
-        /// 一覧に無い新規データを選択する（Save で一覧に入る）
+        /// 新規データを一覧に加えて選択する（Save で確定、Cancel で取り消し）
         /// </summary>
         public void SelectNewData(T item)
         {
-            if (!isNewData)
-            {
-                previousData = selectedData;
-            }
+            Cancel();
+            previousData = selectedData;
+            newData = item;
+            DataList.Add(item);
             selectedData = item;
-            isNewData = true;
         }
 
         /// <summary>
@@ -97,16 +95,16 @@ namespace CalsaRia
         /// </summary>
         public void Remove()
         {
-            if (selectedData != null && !isNewData)
+            int index = SelectedIndex;
+            if (index != -1)
             {
-                int index = IndexOf(selectedData);
-                if (index != -1)
-                {
-                    DataList.RemoveAt(index);
-                }
+                DataList.RemoveAt(index);
+            }
+            if (ReferenceEquals(selectedData, newData))
+            {
+                newData = null;
             }
             selectedData = null;
-            isNewData = false;
         }
 
         /// <summary>
@@ -123,19 +121,26 @@ namespace CalsaRia
             {
                 DataList[index] = item;
             }
+            if (newData != null && Equals(idOf(newData), idOf(item)))
+            {
+                newData = null;
+            }
             selectedData = item;
-            isNewData = false;
         }
 
         /// <summary>
-        /// 保存されていない新規データを破棄し、前の選択に戻す
+        /// 保存されていない新規データを一覧から除き、前の選択に戻す
         /// </summary>
         public void Cancel()
         {
-            if (isNewData)
+            if (newData != null)
             {
-                selectedData = previousData != null && IndexOf(previousData) != -1 ? previousData : null;
-                isNewData = false;
+                DataList.Remove(newData);
+                if (ReferenceEquals(selectedData, newData))
+                {
+                    selectedData = previousData;
+                }
+                newData = null;
             }
         }
 
