@@ -12,7 +12,7 @@ namespace CalsaRia.Tests
     /// </summary>
     public class SettingFileTests
     {
-        static SettingData MakeSetting()
+        internal static SettingData MakeSetting()
         {
             var lan = new NwstBox { Nmme = "Office LAN" };
             lan.Ipv4.Ipat = NETWORK_IP_ADDRESSING_N.NETWORK_IP_ADDRESSING_FIXED;
