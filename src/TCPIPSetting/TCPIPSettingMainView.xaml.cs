@@ -37,9 +37,12 @@ namespace CalsaRia.TCPIPSetting
         private Frame IPv6DNSSetting;
         private Entry Ipv6pd_Entry;
 
+        private TCPIPSettingViewModel vm = new TCPIPSettingViewModel();
+
            public TCPIPSettingMainView ()
            {
                InitializeComponent ();
+               BindingContext = vm;
            }
 
         private void InitializeComponent()
@@ -341,14 +344,63 @@ namespace CalsaRia.TCPIPSetting
             return picker;
         }
 
-        // SKELETON: handlers to be implemented
-        private void OnChangeIPv6UseChoice(object sender, EventArgs e) { }
-        private void OnChangeIPv4AutoOrManualChoice(object sender, EventArgs e) { }
-        private void OnChangeIPv4DNSChoice(object sender, EventArgs e) { }
-        private void OnChangeIPv6AutoOrManualChoice(object sender, EventArgs e) { }
-        private void OnChangeIPv6DNSChoice(object sender, EventArgs e) { }
-        private void OnCancelButtonClicked(object sender, EventArgs e) { }
-        private void OnSaveButtonClicked(object sender, EventArgs e) { }
-        private void Entry_Unfocused(object sender, FocusEventArgs e) { }
+        private void OnChangeIPv6UseChoice(object sender, EventArgs e)
+        {
+            IPv6_Label.IsVisible = vm.IsIPv6Use;
+            IPv6_Frame.IsVisible = vm.IsIPv6Use;
+        }
+
+        private void OnChangeIPv4AutoOrManualChoice(object sender, EventArgs e)
+        {
+            IPv4_IPSetting.IsVisible = vm.IsIPv4Manual;
+        }
+
+        private void OnChangeIPv4DNSChoice(object sender, EventArgs e)
+        {
+            IPv4DNSSetting.IsVisible = vm.IsIPv4DNSManual;
+        }
+
+        private void OnChangeIPv6AutoOrManualChoice(object sender, EventArgs e)
+        {
+            IPv6_IPSetting.IsVisible = vm.IsIPv6Manual;
+        }
+
+        private void OnChangeIPv6DNSChoice(object sender, EventArgs e)
+        {
+            IPv6DNSSetting.IsVisible = vm.IsIPv6DNSManual;
+        }
+
+        private void OnCancelButtonClicked(object sender, EventArgs e)
+        {
+            // The edits live in the view model only, so the NWST being edited stays unchanged.
+            PageManager.Instance.NextPage = PageManager.PAGE_TYPE.PAGE_NWST;
+            Navigation.PopAsync();
+        }
+
+        private async void OnSaveButtonClicked(object sender, EventArgs e)
+        {
+            if (vm.CheckData())
+            {
+                vm.Save();
+                PageManager.Instance.NextPage = PageManager.PAGE_TYPE.PAGE_NWST;
+                await Navigation.PopAsync();
+            }
+            else
+            {
+                await CommonMessageUtil.DisplayAlertDialog(AppResources.COMMON_Msg_CannotSaveTitle, AppResources.COMMON_Msg_CannotSaveMsg, AppResources.COMMON_Button_OK);
+            }
+        }
+
+        private void Entry_Unfocused(object sender, FocusEventArgs e)
+        {
+            if (sender == Ipv4Adr_Entry) vm.CheckIpv4Adr();
+            else if (sender == Ipv4Sbnm_Entry) vm.CheckIpv4Sbnm();
+            else if (sender == Ipv4Gwad_Entry) vm.CheckIpv4Gwad();
+            else if (sender == Ipv4Pdns_Entry) vm.CheckIpv4Pdns();
+            else if (sender == Ipv6Adr_Entry) vm.CheckIpv6V6ad();
+            else if (sender == Ipv6pf_Entry) vm.CheckIpv6V6pf();
+            else if (sender == Ipv6gw_Entry) vm.CheckIpv6V6gw();
+            else if (sender == Ipv6pd_Entry) vm.CheckIpv6V6pd();
+        }
     }
 }
