@@ -66,7 +66,7 @@ namespace CalsaRia.NwstSetting
 		private void OnCancelButtonClicked(object sender, EventArgs e)
 		{
 			vm.Cancel();
-			PageManager.Instance.NextPage = PageManager.PAGE_TYPE.PAGE_NETWORK;
+			PageManager.Instance.NextPage = PageManager.Instance.ParentPage == PageManager.PAGE_TYPE.PAGE_WIZARD ? PageManager.PAGE_TYPE.PAGE_WIZARD : PageManager.PAGE_TYPE.PAGE_NETWORK;
 			Navigation.PopAsync();
 		}
 
@@ -75,7 +75,7 @@ namespace CalsaRia.NwstSetting
 			if (vm.CheckData())
 			{
 				vm.Save();
-				PageManager.Instance.NextPage = PageManager.PAGE_TYPE.PAGE_NETWORK;
+				PageManager.Instance.NextPage = PageManager.Instance.ParentPage == PageManager.PAGE_TYPE.PAGE_WIZARD ? PageManager.PAGE_TYPE.PAGE_WIZARD : PageManager.PAGE_TYPE.PAGE_NETWORK;
 				Navigation.PopAsync();
 			}
 			else
