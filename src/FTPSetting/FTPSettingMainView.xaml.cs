@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using CalsaRia.ActsEdit;
@@ -302,13 +303,189 @@ namespace CalsaRia.FTPSetting
             return entry;
         }
 
-        // SKELETON: handlers to be implemented
-        private void Picker_FtpModeChanged(object sender, System.EventArgs e) { }
-        private void Picker_FtpsTrustChanged(object sender, System.EventArgs e) { }
-        private void OnReferCertFile(object sender, System.EventArgs e) { }
-        private void OnReferFtpServer(object sender, System.EventArgs e) { }
-        private void Picker_LoginMethodChanged(object sender, System.EventArgs e) { }
-        private void OnSelectFtpProxySetting(object sender, System.EventArgs e) { }
-        private void Entry_Unfocused(object sender, FocusEventArgs e) { }
+        private FtpSettingViewModel ViewModel
+        {
+            get { return BindingContext as FtpSettingViewModel; }
+        }
+
+        protected override void OnBindingContextChanged()
+        {
+            base.OnBindingContextChanged();
+            UpdateForms();
+        }
+
+        /// <summary>
+        /// FTP モード・信頼設定・ログイン方法・プロキシ設定に合わせて入力欄を表示する
+        /// （FTP：パッシブ・ユーザー・プロキシ、FTPS：信頼設定と証明書・パッシブ・ユーザー、SFTP：SFTP ユーザーとパスワード）
+        /// </summary>
+        private void UpdateForms()
+        {
+            var fvm = ViewModel;
+            if (fvm == null)
+            {
+                return;
+            }
+            FTPS_TrustConfirm_Form.IsVisible = fvm.IsFtps;
+            FTPS_CertReferButton.IsVisible = fvm.IsCertFileNeeded;
+            FTPS_CertFileName.IsVisible = fvm.IsCertFileNeeded;
+            SFTP_UserName_Form.IsVisible = fvm.IsSftp;
+            SFTP_UserPass_Form.IsVisible = fvm.IsSftp;
+            FTP_PassiveMode_Form.IsVisible = !fvm.IsSftp;
+            FTP_UserSetting_Form.IsVisible = !fvm.IsSftp;
+            FTP_UserName_Form.IsVisible = !fvm.IsAnonymous;
+            FTP_UserPass_Form.IsVisible = !fvm.IsAnonymous;
+            FTP_ProxySetting_Form.IsVisible = fvm.IsFtp;
+            FTP_ProxyServerName_Form.IsVisible = fvm.IsProxyEnabled;
+            FTP_ProxyPortNumber_Form.IsVisible = fvm.IsProxyEnabled;
+        }
+
+        private void Picker_FtpModeChanged(object sender, System.EventArgs e)
+        {
+            UpdateForms();
+        }
+
+        private void Picker_FtpsTrustChanged(object sender, System.EventArgs e)
+        {
+            UpdateForms();
+        }
+
+        private void Picker_LoginMethodChanged(object sender, System.EventArgs e)
+        {
+            UpdateForms();
+        }
+
+        private void OnSelectFtpProxySetting(object sender, System.EventArgs e)
+        {
+            UpdateForms();
+        }
+
+        /// <summary>
+        /// 証明書ファイルを選ぶ
+        /// </summary>
+        private void OnReferCertFile(object sender, System.EventArgs e)
+        {
+            ENSTError error = DependencyService.Get<IFileManager>().FilepathForCert(null, out string path);
+            if (error.ErrorCode == ENSTError.ERROR_CODE.ENST_ERROR_OK)
+            {
+                ViewModel.CertFilePath = path;
+            }
+        }
+
+        /// <summary>
+        /// サーバーのフォルダをたどって選び、フォルダパスに入れる
+        /// </summary>
+        private async void OnReferFtpServer(object sender, System.EventArgs e)
+        {
+            var fvm = ViewModel;
+            if (!(fvm.CheckAndSetServerName() & fvm.CheckAndSetServerPort()))
+            {
+                return;
+            }
+            var browser = new FtpFolderBrowser(fvm.InputFTPServerName, fvm.InputFTPServerPort, fvm.InputFtpUserName, fvm.InputFtpUserPass, fvm.IsPassive, fvm.IsFtps);
+
+            // 入力中のパスから始める
+            var folders = new List<string>();
+            if (NetworkCommonUtil.CheckFolderPath(fvm.InputFtpFolderPath))
+            {
+                folders.AddRange(fvm.InputFtpFolderPath.Split(new[] { '/' }, System.StringSplitOptions.RemoveEmptyEntries));
+            }
+
+            while (true)
+            {
+                string currentPath = "/" + string.Join("/", folders);
+                SetServerAccessing(true);
+                List<string> subFolders = await browser.GetFolders(currentPath);
+                SetServerAccessing(false);
+                if (subFolders == null)
+                {
+                    await CommonMessageUtil.DisplayAlertDialog(AppResources.FTPSetting_Button_Server_Refer, AppResources.FTPSetting_Msg_NoGetFolderList, AppResources.COMMON_Button_OK);
+                    return;
+                }
+
+                var buttons = new List<string>(subFolders) { AppResources.COMMON_Button_UpFolder, AppResources.FTPSetting_Select_CreateNewFolder, AppResources.COMMON_Button_Decide };
+                string answer = await CommonMessageUtil.DisplayActionSheetDialog(AppResources.FTPSetting_Msg_SelectingFolder + "\n" + currentPath,
+                    AppResources.COMMON_Button_Cancel, null, buttons.ToArray());
+
+                if (answer == AppResources.COMMON_Button_Decide)
+                {
+                    fvm.InputFtpFolderPath = currentPath;
+                    fvm.CheckAndSetFolderPath();
+                    return;
+                }
+                else if (answer == AppResources.COMMON_Button_UpFolder)
+                {
+                    if (folders.Count == 0)
+                    {
+                        await CommonMessageUtil.DisplayAlertDialog(AppResources.FTPSetting_Button_Server_Refer, AppResources.FTPSetting_Msg_NoUpperFolder, AppResources.COMMON_Button_OK);
+                    }
+                    else
+                    {
+                        folders.RemoveAt(folders.Count - 1);
+                    }
+                }
+                else if (answer == AppResources.FTPSetting_Select_CreateNewFolder)
+                {
+                    EntryAleartResult result = await DependencyService.Get<IEntryAlertService>().Show(AppResources.FTPSetting_Msg_NewFolderName,
+                        AppResources.FTPSetting_Msg_PleaseInputNewFolderName, AppResources.COMMON_Button_OK, AppResources.COMMON_Button_Cancel);
+                    if (result.PressedButtonTitle != AppResources.COMMON_Button_OK)
+                    {
+                        continue;
+                    }
+                    if (!NetworkCommonUtil.CheckFolderName(result.Text))
+                    {
+                        await CommonMessageUtil.DisplayAlertDialog(AppResources.FTPSetting_Select_CreateNewFolder, AppResources.FTPSetting_Msg_InvalidFolderName, AppResources.COMMON_Button_OK);
+                        continue;
+                    }
+                    SetServerAccessing(true);
+                    bool isCreated = await browser.MakeDirectory(currentPath.TrimEnd('/') + "/" + result.Text);
+                    SetServerAccessing(false);
+                    if (isCreated)
+                    {
+                        // 作ったフォルダに入る
+                        folders.Add(result.Text);
+                    }
+                    else
+                    {
+                        await CommonMessageUtil.DisplayAlertDialog(AppResources.FTPSetting_Select_CreateNewFolder, AppResources.COMMON_Msg_Error, AppResources.COMMON_Button_OK);
+                    }
+                }
+                else if (subFolders.Contains(answer))
+                {
+                    folders.Add(answer);
+                }
+                else
+                {
+                    // キャンセル：入力は変えない
+                    return;
+                }
+            }
+        }
+
+        /// <summary>
+        /// サーバー通信中はインジケーターを表示し、参照ボタンを押せなくする
+        /// </summary>
+        private void SetServerAccessing(bool isAccessing)
+        {
+            FTP_ActivityIndicator.IsVisible = isAccessing;
+            FTP_ActivityIndicator.IsRunning = isAccessing;
+            FTP_Refer_Button.IsEnabled = !isAccessing;
+        }
+
+        /// <summary>
+        /// 入力欄を離れたときにその値をチェックする
+        /// </summary>
+        private void Entry_Unfocused(object sender, FocusEventArgs e)
+        {
+            var fvm = ViewModel;
+            if (sender == SFTPUserName_Entry) { fvm.CheckAndSetSFTPUserName(); }
+            else if (sender == SFTPUserPass_Entry) { fvm.CheckAndSetSFTPUserPass(); }
+            else if (sender == FTPServerName_Entry) { fvm.CheckAndSetServerName(); }
+            else if (sender == FTPServerPort_Entry) { fvm.CheckAndSetServerPort(); }
+            else if (sender == FTPFolderPath_Entry) { fvm.CheckAndSetFolderPath(); }
+            else if (sender == FTPUserName_Entry) { fvm.CheckAndSetFtpUserName(); }
+            else if (sender == FTPUserPass_Entry) { fvm.CheckAndSetFtpUserPass(); }
+            else if (sender == FTPProxyServerName_Entry) { fvm.CheckAndSetProxyServerName(); }
+            else if (sender == FTPProxyPortNumber_Entry) { fvm.CheckAndSetProxyServerPort(); }
+        }
     }
 }
