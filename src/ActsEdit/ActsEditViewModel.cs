@@ -27,8 +27,8 @@ namespace CalsaRia.ActsEdit
         private IDataStore<ActsBox> actsBoxDataStore = DataManager.Instance.ActsBoxDataStore;
 
         /// <summary>
-        /// 編集中のデータ：新規作成ならそのもの、既存なら一覧のデータのコピー（同じ Id）。
-        /// キャンセル時に一覧は変わらない
+        /// 編集中のデータ：選択中のデータ（新規作成も一覧にある）のコピー（同じ Id）。
+        /// 保存で一覧のデータと置き換え、キャンセル時に一覧は変わらない（新規作成は取り消される）
         /// </summary>
         private ActsBox editingItem;
 
@@ -44,8 +44,7 @@ namespace CalsaRia.ActsEdit
 
         public ActsEditViewModel()
         {
-            ActsBox selected = actsBoxDataStore.SelectedData;
-            editingItem = actsBoxDataStore.SelectedIndex == -1 ? selected : new ActsBox(selected);
+            editingItem = new ActsBox(actsBoxDataStore.SelectedData);
 
             _inputActsSettingName = editingItem.Anme ?? "";
             modeContainers[editingItem.Mode] = editingItem.CurrentActsModeContainer;
