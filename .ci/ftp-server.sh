@@ -11,8 +11,8 @@ fi
 dir="$(mktemp -d /tmp/calsaria-ftp.XXXXXX)"
 mkdir -p "$dir/root/photos/2024" "$dir/root/photos/2025" "$dir/root/upload"
 chown -R nobody:nogroup "$dir/root"
-printf 'calsaria\ncalsaria\n' | pure-pw useradd calsaria -u nobody -g nogroup -d "$dir/root" \
-    -f "$dir/pureftpd.passwd" >/dev/null 2>&1
+# SHA-512 crypt of "calsaria" (pure-pw's own argon2 hash makes every login take seconds)
+echo "calsaria:\$6\$calsaria\$W2GMVgc.zus4hrCPmGDDg3Hc5lBPytCbgKxz7D3baki9TLgSvaeu7SBsbqDtpQS0zDmGDCu71a73EYRy1soTW/:$(id -u nobody):$(id -g nobody)::$dir/root/./::::::::::::" >"$dir/pureftpd.passwd"
 pure-pw mkdb "$dir/pureftpd.pdb" -f "$dir/pureftpd.passwd" >/dev/null 2>&1
 pure-ftpd -B -S "127.0.0.1,$port" -l "puredb:$dir/pureftpd.pdb" -E -H -p 30000:30099 -g "$dir/pure-ftpd.pid" \
     >/dev/null 2>&1
