@@ -121,9 +121,9 @@ namespace CalsaRia.Top
 		{
 			get
 			{
-				// Checked first so the model-ID branch below reads SelectedData only when the
-				// store holds data.
-				if (DataManager.Instance.SettingDataStore.IsDataEmpty)
+				// Checked first so the model-ID branch below reads SelectedData only when a
+				// setting is selected (restored data is listed without a selection).
+				if (DataManager.Instance.SettingDataStore.IsDataEmpty || DataManager.Instance.SettingDataStore.SelectedData == null)
 				{
 					return false;
 				}
