@@ -1,26 +1,23 @@
-// SKELETON: to be implemented
-using System.Collections.ObjectModel;
-using System.ComponentModel;
+using System;
+using System.Collections.Generic;
 
 namespace CalsaRia.NetworkSetting
 {
-    class NetworkSettingActsSettingViewModel : INotifyPropertyChanged
+    /// <summary>
+    /// 設定画面 ACTS（機能設定）一覧のバインドクラス（共通部分は NetworkSettingItemsViewModel）
+    /// </summary>
+    class NetworkSettingActsSettingViewModel : NetworkSettingItemsViewModel<ActsBox>
     {
-        public event PropertyChangedEventHandler PropertyChanged;
-        public ObservableCollection<ActsBox> PrimaryItems { get; } = new ObservableCollection<ActsBox>();
-        public ObservableCollection<ActsBox> SecondaryItems { get; } = new ObservableCollection<ActsBox>();
-        public ActsBox PrimarySelectedItem { get; set; }
-        public ActsBox SecondarySelectedItem { get; set; }
-        public string PrimaryItemsCountLabel { get { return "(" + PrimaryItems.Count + ")"; } }
-        public bool IsDataEmptyCheck() { return true; }
-        public void ReleaseSecondary() { }
-        public void EditNewActsData() { }
-        public bool RememberPrimaryIndex() { return false; }
-        public bool RememberSecondaryIndex() { return false; }
-        public void DeletePrimaryItem(ActsBox item) { }
-        public void DeleteSecondaryItem(ActsBox item) { }
-        public void ReroadItemList() { }
-        public bool IsShowValidateSecondaryButton() { return false; }
-        public void Save() { }
+        protected override IDataStore<ActsBox> DataStore => DataManager.Instance.ActsBoxDataStore;
+        protected override Guid IdOf(ActsBox item) => item.Id;
+        protected override List<ActsBox> NsetItems => DataManager.Instance.SavedNset?.ActsBox;
+        protected override void SetNsetItem(ActsBox item, int index) => DataManager.Instance.SavedNset.SetActs(item == null ? null : new ActsBox(item), index);
+
+        public bool RememberPrimaryIndex() { return SelectForEdit(PrimarySelectedItem, false); }
+        public bool RememberSecondaryIndex() { return SelectForEdit(SecondarySelectedItem, true); }
+        public void EditNewActsData() { EditNew(new ActsBox()); }
+        public void DeletePrimaryItem(ActsBox item) { Delete(item); }
+        public void DeleteSecondaryItem(ActsBox item) { Delete(item); }
+        public void ReroadItemList() { Reload(); }
     }
 }
