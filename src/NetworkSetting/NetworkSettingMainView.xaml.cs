@@ -35,11 +35,19 @@ namespace CalsaRia.NetworkSetting
         /// <summary>
         /// 保存：NWST・ACTS と名前を NSET に書き、設定データを保存して TOP へ戻る
         /// </summary>
-        private void OnSaveButtonClicked(object sender, EventArgs e)
+        private async void OnSaveButtonClicked(object sender, EventArgs e)
         {
             NetworkSettingNwstSettingView.Save(sender);
             NetworkSettingActsSettingView.Save();
-            DataManager.Instance.SavedNset.Snme = SettingName_Entry.Text ?? "";
+
+            // NWST か ACTS が無い NSET はバイト列にできない（AbsBox.BuildBoxRef が NOT_EXIST を返す）
+            NsetBox nset = DataManager.Instance.SavedNset;
+            if (nset.GetNwstNum() == 0 || nset.GetAcnmNum() == 0)
+            {
+                await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.COMMON_Msg_CannotSaveTitle, Properties.Resources.COMMON_Msg_CannotSaveMsg, Properties.Resources.COMMON_Button_OK);
+                return;
+            }
+            nset.Snme = SettingName_Entry.Text ?? "";
 
             SettingData setting = DataManager.Instance.SettingDataStore.SelectedData;
             setting.UpdateBinary();

@@ -222,7 +222,7 @@ namespace CalsaRia.NetworkSetting
         }
 
         /// <summary>
-        /// 一覧をデータストアから作り直して選択する（プライマリが無ければ先頭を選ぶ）
+        /// 一覧をデータストアから作り直して選択する（プライマリが無ければ先頭を選び、プライマリはセカンダリにしない）
         /// </summary>
         protected void SetItems(T primary, T secondary)
         {
@@ -231,7 +231,7 @@ namespace CalsaRia.NetworkSetting
             NotifyPropertyChanged("PrimaryItems");
             isUpdating = false;
 
-            primarySelectedItem = primary ?? primaryItems.FirstOrDefault(item => item != secondary);
+            primarySelectedItem = primary ?? primaryItems.FirstOrDefault();
             NotifyPropertyChanged("PrimarySelectedItem");
             NotifyPropertyChanged("PrimaryItemsCountLabel");
             SetSecondaryItems(secondary);
