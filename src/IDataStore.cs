@@ -35,7 +35,7 @@ namespace CalsaRia
         private readonly Func<T, object> idOf;
         private T selectedData;
         private T previousData;
-        private bool isNewData;
+        private T newData;
 
         public DataStore(Func<T, object> inIdOf)
         {
@@ -44,9 +44,12 @@ namespace CalsaRia
 
         public ObservableCollection<T> DataList { get; } = new ObservableCollection<T>();
 
+        /// <summary>
+        /// 選択中のデータ（一覧から消えたデータは選択されていない）
+        /// </summary>
         public T SelectedData
         {
-            get { return selectedData; }
+            get { return selectedData != null && IndexOf(selectedData) != -1 ? selectedData : null; }
         }
 
         public int SelectedIndex
@@ -60,29 +63,31 @@ namespace CalsaRia
         }
 
         /// <summary>
-        /// 同じ識別子のデータが一覧に無ければ追加し、一覧の方を選択する
+        /// 同じ識別子のデータが一覧に無ければ追加し、一覧の方を選択する（null は選択を変えない）
         /// </summary>
         public void Select(T item)
         {
-            isNewData = false;
-            if (item != null && IndexOf(item) == -1)
+            if (item == null)
+            {
+                return;
+            }
+            if (IndexOf(item) == -1)
             {
                 DataList.Add(item);
             }
-            selectedData = item == null ? null : DataList[IndexOf(item)];
+            selectedData = DataList[IndexOf(item)];
         }
 
         /// <summary>
-        /// 一覧に無い新規データを選択する（Save で一覧に入る）
+        /// 新規データを一覧に加えて選択する（Save で確定、Cancel で取り消し）
         /// </summary>
         public void SelectNewData(T item)
         {
-            if (!isNewData)
-            {
-                previousData = selectedData;
-            }
+            Cancel();
+            previousData = selectedData;
+            newData = item;
+            DataList.Add(item);
             selectedData = item;
-            isNewData = true;
         }
 
         /// <summary>
@@ -90,16 +95,16 @@ namespace CalsaRia
         /// </summary>
         public void Remove()
         {
-            if (selectedData != null && !isNewData)
+            int index = SelectedIndex;
+            if (index != -1)
             {
-                int index = IndexOf(selectedData);
-                if (index != -1)
-                {
-                    DataList.RemoveAt(index);
-                }
+                DataList.RemoveAt(index);
+            }
+            if (ReferenceEquals(selectedData, newData))
+            {
+                newData = null;
             }
             selectedData = null;
-            isNewData = false;
         }
 
         /// <summary>
@@ -116,19 +121,26 @@ namespace CalsaRia
             {
                 DataList[index] = item;
             }
+            if (newData != null && Equals(idOf(newData), idOf(item)))
+            {
+                newData = null;
+            }
             selectedData = item;
-            isNewData = false;
         }
 
         /// <summary>
-        /// 保存されていない新規データを破棄し、前の選択に戻す
+        /// 保存されていない新規データを一覧から除き、前の選択に戻す
         /// </summary>
         public void Cancel()
         {
-            if (isNewData)
+            if (newData != null)
             {
-                selectedData = previousData != null && IndexOf(previousData) != -1 ? previousData : null;
-                isNewData = false;
+                DataList.Remove(newData);
+                if (ReferenceEquals(selectedData, newData))
+                {
+                    selectedData = previousData;
+                }
+                newData = null;
             }
         }
 
