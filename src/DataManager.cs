@@ -22,12 +22,12 @@ namespace CalsaRia
         /// <summary>
         /// NWST（通信設定）
         /// </summary>
-        public IDataStore<NwstBox> NwstBoxDataStore { get; } = new DataStore<NwstBox>(box => box.Id);
+        public IDataStore<NwstBox> NwstBoxDataStore { get; } = new DataStore<NwstBox>(box => box.Id, NwstBox.IsMatchBox);
 
         /// <summary>
         /// ACTS（機能設定）
         /// </summary>
-        public IDataStore<ActsBox> ActsBoxDataStore { get; } = new DataStore<ActsBox>(box => box.Id);
+        public IDataStore<ActsBox> ActsBoxDataStore { get; } = new DataStore<ActsBox>(box => box.Id, ActsBox.IsMatchBox);
 
         /// <summary>
         /// 表示・編集中の NSET

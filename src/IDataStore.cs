@@ -33,13 +33,18 @@ namespace CalsaRia
     public class DataStore<T> : IDataStore<T> where T : class, IStoreData
     {
         private readonly Func<T, object> idOf;
+        private readonly Func<T, T, bool> isSameContent;
         private T selectedData;
         private T previousData;
         private T newData;
 
-        public DataStore(Func<T, object> inIdOf)
+        /// <summary>
+        /// inIsSameContent: 識別子の違うコピー（ファイルやカメラから読んだ設定のエントリ）を同じデータとみなす判定
+        /// </summary>
+        public DataStore(Func<T, object> inIdOf, Func<T, T, bool> inIsSameContent = null)
         {
             idOf = inIdOf;
+            isSameContent = inIsSameContent;
         }
 
         public ObservableCollection<T> DataList { get; } = new ObservableCollection<T>();
@@ -63,7 +68,7 @@ namespace CalsaRia
         }
 
         /// <summary>
-        /// 同じ識別子のデータが一覧に無ければ追加し、一覧の方を選択する（null は選択を変えない）
+        /// 同じデータが一覧に無ければ追加し、一覧の方を選択する（null は選択を変えない）
         /// </summary>
         public void Select(T item)
         {
@@ -71,11 +76,17 @@ namespace CalsaRia
             {
                 return;
             }
-            if (IndexOf(item) == -1)
+            int index = IndexOf(item);
+            if (index == -1 && isSameContent != null)
+            {
+                index = DataList.ToList().FindIndex(data => isSameContent(data, item));
+            }
+            if (index == -1)
             {
                 DataList.Add(item);
+                index = DataList.Count - 1;
             }
-            selectedData = DataList[IndexOf(item)];
+            selectedData = DataList[index];
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace CalsaRia.NetworkSetting
     {
         protected override IDataStore<NwstBox> DataStore => DataManager.Instance.NwstBoxDataStore;
         protected override Guid IdOf(NwstBox item) => item.Id;
+        protected override bool IsMatch(NwstBox item1, NwstBox item2) => NwstBox.IsMatchBox(item1, item2);
         protected override List<NwstBox> NsetItems => DataManager.Instance.SavedNset?.NwstBox;
         protected override void SetNsetItem(NwstBox item, int index) => DataManager.Instance.SavedNset.SetNwst(item == null ? null : new NwstBox(item), index);
 
@@ -61,6 +62,7 @@ namespace CalsaRia.NetworkSetting
 
         protected abstract IDataStore<T> DataStore { get; }
         protected abstract Guid IdOf(T item);
+        protected abstract bool IsMatch(T item1, T item2);
         /// <summary>
         /// 編集中の NSET のエントリ（0: プライマリ、1: セカンダリ）
         /// </summary>
@@ -216,9 +218,13 @@ namespace CalsaRia.NetworkSetting
             return item == null ? null : DataStore.DataList.FirstOrDefault(data => IdOf(data) == IdOf(item));
         }
 
+        /// <summary>
+        /// NSET のエントリと同じ Id、無ければ同じ内容のエントリ（ファイルやカメラから読んだ設定）
+        /// </summary>
         private T FindNsetItem(List<T> nsetItems, int index)
         {
-            return nsetItems != null && nsetItems.Count > index ? Find(nsetItems[index]) : null;
+            T item = nsetItems != null && nsetItems.Count > index ? nsetItems[index] : null;
+            return item == null ? null : Find(item) ?? DataStore.DataList.FirstOrDefault(data => IsMatch(data, item));
         }
 
         /// <summary>

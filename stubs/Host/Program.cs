@@ -10,7 +10,10 @@ namespace CalsaRia.Host
         public static int Main()
         {
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
-            return new ConsoleHost(Console.In, Console.Out).Run();
+            // The screen goes to stdout; the app's own log lines (Console.WriteLine) go to stderr.
+            var screen = Console.Out;
+            Console.SetOut(Console.Error);
+            return new ConsoleHost(Console.In, screen).Run();
         }
     }
 }
