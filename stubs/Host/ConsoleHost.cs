@@ -14,7 +14,6 @@ namespace CalsaRia.Host
 {
     public class ConsoleHost
     {
-        private const int QuietMilliseconds = 300;
         private const int BusyLimitMilliseconds = 30000;
         private const string Help = "commands: click <n|name|text> | type <n|name> <text> | pick <n|name> <item text> | "
             + "answer <button> | answer <button> <text> (prompt) | help | quit";
@@ -264,8 +263,6 @@ namespace CalsaRia.Host
         private void RunUntilIdle()
         {
             var start = DateTime.UtcNow;
-            var lastWork = start;
-            long timerBase = Timer.ActiveCount;
             int tickerRounds = 0;
             bool timersRun = false;
             while (true)
@@ -281,7 +278,6 @@ namespace CalsaRia.Host
                         ReportException(e);
                     }
                     SyncPages();
-                    lastWork = DateTime.UtcNow;
                     continue;
                 }
                 if (ui.Tickers.Count > 0 && tickerRounds++ < 50)
@@ -289,10 +285,8 @@ namespace CalsaRia.Host
                     UiContext.RunAll(ui.Tickers, ReportException);
                     continue;
                 }
-                var now = DateTime.UtcNow;
-                bool background = Timer.ActiveCount > timerBase || ThreadPool.PendingWorkItemCount > 0
-                    || (now - lastWork).TotalMilliseconds < QuietMilliseconds;
-                if (ui.RunningOperations > 0 && dialogs.Count == 0 && background && (now - start).TotalMilliseconds < BusyLimitMilliseconds)
+                // A running async handler with no dialog to answer is waiting for background work (a server call).
+                if (ui.RunningOperations > 0 && dialogs.Count == 0 && (DateTime.UtcNow - start).TotalMilliseconds < BusyLimitMilliseconds)
                 {
                     ui.WaitForWork(10);
                     continue;
