@@ -37,16 +37,16 @@ namespace CalsaRia.NetworkSetting
         /// </summary>
         private async void OnSaveButtonClicked(object sender, EventArgs e)
         {
-            NetworkSettingNwstSettingView.Save(sender);
-            NetworkSettingActsSettingView.Save();
-
-            // NWST か ACTS が無い NSET はバイト列にできない（AbsBox.BuildBoxRef が NOT_EXIST を返す）
+            // NWST か ACTS が無い NSET はバイト列にできない（AbsBox.BuildBoxRef が NOT_EXIST を返す）ので、書き込む前に断る
             NsetBox nset = DataManager.Instance.SavedNset;
-            if (nset.GetNwstNum() == 0 || nset.GetAcnmNum() == 0)
+            if ((NetworkSettingNwstSettingView.FindByName<Picker>("PrimaryPicker").SelectedItem == null && nset.GetNwstNum() == 0)
+                || (NetworkSettingActsSettingView.FindByName<Picker>("PrimaryPicker").SelectedItem == null && nset.GetAcnmNum() == 0))
             {
                 await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.COMMON_Msg_CannotSaveTitle, Properties.Resources.COMMON_Msg_CannotSaveMsg, Properties.Resources.COMMON_Button_OK);
                 return;
             }
+            NetworkSettingNwstSettingView.Save(sender);
+            NetworkSettingActsSettingView.Save();
             nset.Snme = SettingName_Entry.Text ?? "";
 
             SettingData setting = DataManager.Instance.SettingDataStore.SelectedData;
