@@ -101,7 +101,7 @@ namespace com.canon.eos
 
         /// <summary>
         /// Connects to "USBID:" + port name. The callback runs before this returns: ErrorID 0 and
-        /// the camera (the same instance for the same port every time), or an error and null.
+        /// the camera (the same instance for the same camera file every time), or an error and null.
         /// A failed connect leaves the previously connected camera as it is.
         /// </summary>
         public void connectCamera(string portId, bool option, Action<EOSError, EOSCamera> callback)
@@ -128,10 +128,10 @@ namespace com.canon.eos
                 }
                 else
                 {
-                    if (!cameras.TryGetValue(port, out camera))
+                    if (!cameras.TryGetValue(path, out camera))
                     {
                         camera = new EOSCamera(path, file.ModelId);
-                        cameras[port] = camera;
+                        cameras[path] = camera;
                     }
                     connectedCamera = camera;
                     error = new EOSError(EOSError.OK);
