@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 
 using com.canon.eos;
-using com.canon.eos.EDSDK;
-using DotnetEdsNIFParse;
+using CalsaRia.Top;
 
 namespace CalsaRia.CameraBelrenoDatas
 {
@@ -145,47 +144,16 @@ namespace CalsaRia.CameraBelrenoDatas
             {
                 result = err.ErrorID == 0 ? ActionResult.Success : ActionResult.CamNotConnect;
             }
-            RefreshSetList(camera);
+            RefreshSetList();
             return result;
         }
 
         /// <summary>
         /// カメラの通信設定セット一覧を取り直す（選択位置は維持）
         /// </summary>
-        private void RefreshSetList(EOSCamera camera)
+        private void RefreshSetList()
         {
-            EdsNetworkSetInfoArray setInfoArray = camera.getBelrenoNetworkSetInfo().Data;
-            EdsNetActInfoArray actInfoArray = camera.getBelrenoActInfo().Data;
-            EdsNetActInfoArray netInfoArray = camera.getBelrenoNetInfo().Data;
-            var sets = new List<BelrenoCameraData>();
-            foreach (EdsNetworkSetInfo set in setInfoArray.arrayNetworkSetInfo)
-            {
-                // TopCameraViewModel.GetBelrenoDataList と同じ規則
-                BelrenoCameraData row = new BelrenoCameraData();
-                row.isValid = set.isValid != 0;
-                row.Name = row.isValid ? set.setName : Properties.Resources.CameraBelrenoDatas_Label_SettingNone;
-                row.ActMode1 = row.isValid ? ModeStr(set.actInfoNum1, actInfoArray, false) : "";
-                row.NetMode1 = row.isValid ? ModeStr(set.netInfoNum1, netInfoArray, true) : "";
-                row.ActMode2 = row.isValid ? ModeStr(set.actInfoNum2, actInfoArray, false) : null;
-                row.NetMode2 = row.isValid ? ModeStr(set.netInfoNum2, netInfoArray, true) : null;
-                row.HasSecondary = (set.netInfoNum1 != 0 && set.netInfoNum2 != 0) || (set.actInfoNum1 != 0 && set.actInfoNum2 != 0);
-                sets.Add(row);
-            }
-            SetRows(sets, _SelectedSet == null ? -1 : _SelectedSet.SetNumber - 1);
-        }
-
-        /// <summary>
-        /// 通信モード／I/F の文字列（番号は 1 始まり、0 は未使用）
-        /// </summary>
-        private static string ModeStr(uint infoNum, EdsNetActInfoArray infoArray, bool isNet)
-        {
-            if (infoNum == 0 || infoNum > infoArray.dataSetMaxNum)
-            {
-                return "";
-            }
-            int mode = (int)infoArray.arrayNetActInfo[(int)infoNum - 1].mode;
-            return isNet ? NetworkInterface.NetworkIFString((NIFParseWrap.NETWORK_AVAILABLE_TRANS_METHOD_N)mode)
-                : NetworkCommunication.ModeString((NIFParseWrap.NETWORK_COMMUNICATION_MODE_N)mode);
+            SetRows(TopCameraViewModel.ReadBelrenoDataList() ?? new List<BelrenoCameraData>(), _SelectedSet == null ? -1 : _SelectedSet.SetNumber - 1);
         }
 
         /// <summary>

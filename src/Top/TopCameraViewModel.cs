@@ -160,6 +160,14 @@ namespace CalsaRia.Top
 		/// <returns>nullなら取得失敗</returns>
 		public List<BelrenoCameraData> GetBelrenoDataList()
 		{
+			return ReadBelrenoDataList();
+		}
+
+		/// <summary>
+		/// 接続カメラの無線設定データリストを取得（カメラのセット画面も使う）
+		/// </summary>
+		internal static List<BelrenoCameraData> ReadBelrenoDataList()
+		{
 			// Stays null when no camera is connected; an empty set array gives an empty list
 			// instead.
 			List<BelrenoCameraData> cameraDataList = null;
@@ -211,7 +219,7 @@ namespace CalsaRia.Top
 		/// <param name="actInfoNum">通信設定全体アドレス</param>
 		/// <param name="networkActInfoArray">通信設定情報配列</param>
 		/// <returns>文字列表現の通信設定情報</returns>
-		private string getActInfoStr(uint actInfoNum, EdsNetActInfoArray networkActInfoArray)
+		private static string getActInfoStr(uint actInfoNum, EdsNetActInfoArray networkActInfoArray)
 		{
 			string str = "";
 			// Slot numbers are 1-based and 0 means unused: actInfoNum 1 reads arrayNetActInfo[0],
@@ -229,7 +237,7 @@ namespace CalsaRia.Top
 		/// <param name="netInfoNum">I/F設定番号</param>
 		/// <param name="networkNetInfoArray">I/F設定情報配列</param>
 		/// <returns>文字列表現のI/F設定情報</returns>
-		private string getNetInfoStr(uint netInfoNum, EdsNetActInfoArray networkNetInfoArray)
+		private static string getNetInfoStr(uint netInfoNum, EdsNetActInfoArray networkNetInfoArray)
 		{
 			string str = "";
 			// Same 1-based rule as getActInfoStr: netInfoNum 2 reads arrayNetActInfo[1].
