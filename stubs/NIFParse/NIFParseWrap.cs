@@ -119,25 +119,37 @@ namespace DotnetEdsNIFParse
             return CreateChild(parent, id, kind, out child);
         }
 
+        /// <summary>
+        /// The parent's node and the schema slot of id (call under the table lock): an unknown handle, an id the
+        /// parent's schema lacks, or a slot of another type than the call takes give an error.
+        /// </summary>
+        static ErrorCode FindSlot(IntPtr parent, ContainerID id, out NifNode node, out ContainerID slot, params EdsDataType[] types)
+        {
+            slot = id;
+            node = NifTable.Get(parent);
+            if (node == null)
+            {
+                return ErrorCode.ERR_INVALID_HANDLE;
+            }
+            EdsDataType type;
+            if (!NifSchema.FindSlot(node.Kind, id, out slot, out type))
+            {
+                return ErrorCode.ERR_INVALID_ID;
+            }
+            return Array.IndexOf(types, type) >= 0 ? ErrorCode.NONE : ErrorCode.ERR_TYPE_MISMATCH;
+        }
+
         static ErrorCode CreateChild(IntPtr parent, ContainerID id, ContainerID kind, out IntPtr child)
         {
             child = IntPtr.Zero;
             lock (NifTable.Sync)
             {
-                var node = NifTable.Get(parent);
-                if (node == null)
-                {
-                    return ErrorCode.ERR_INVALID_HANDLE;
-                }
+                NifNode node;
                 ContainerID slot;
-                EdsDataType type;
-                if (!NifSchema.FindSlot(node.Kind, id, out slot, out type))
+                var result = FindSlot(parent, id, out node, out slot, EdsDataType.CONTAINER, EdsDataType.CONTAINER_ARRAY);
+                if (result != ErrorCode.NONE)
                 {
-                    return ErrorCode.ERR_INVALID_ID;
-                }
-                if (type != EdsDataType.CONTAINER && type != EdsDataType.CONTAINER_ARRAY)
-                {
-                    return ErrorCode.ERR_TYPE_MISMATCH;
+                    return result;
                 }
                 if (!NifSchema.Accepts(slot, kind))
                 {
@@ -156,21 +168,17 @@ namespace DotnetEdsNIFParse
         {
             lock (NifTable.Sync)
             {
-                var node = NifTable.Get(parent);
                 var childNode = NifTable.Get(child);
-                if (node == null || childNode == null)
+                if (childNode == null)
                 {
                     return ErrorCode.ERR_INVALID_HANDLE;
                 }
+                NifNode node;
                 ContainerID slot;
-                EdsDataType type;
-                if (!NifSchema.FindSlot(node.Kind, id, out slot, out type))
+                var result = FindSlot(parent, id, out node, out slot, EdsDataType.CONTAINER);
+                if (result != ErrorCode.NONE)
                 {
-                    return ErrorCode.ERR_INVALID_ID;
-                }
-                if (type != EdsDataType.CONTAINER)
-                {
-                    return ErrorCode.ERR_TYPE_MISMATCH;
+                    return result;
                 }
                 bool fits = slot == id ? NifSchema.Accepts(slot, childNode.Kind) : childNode.Kind == id;
                 if (!fits)
@@ -187,21 +195,17 @@ namespace DotnetEdsNIFParse
         {
             lock (NifTable.Sync)
             {
-                var node = NifTable.Get(parent);
                 var childNode = NifTable.Get(child);
-                if (node == null || childNode == null)
+                if (childNode == null)
                 {
                     return ErrorCode.ERR_INVALID_HANDLE;
                 }
+                NifNode node;
                 ContainerID slot;
-                EdsDataType type;
-                if (!NifSchema.FindSlot(node.Kind, id, out slot, out type))
+                var result = FindSlot(parent, id, out node, out slot, EdsDataType.CONTAINER_ARRAY);
+                if (result != ErrorCode.NONE)
                 {
-                    return ErrorCode.ERR_INVALID_ID;
-                }
-                if (type != EdsDataType.CONTAINER_ARRAY)
-                {
-                    return ErrorCode.ERR_TYPE_MISMATCH;
+                    return result;
                 }
                 if (childNode.Kind != id)
                 {
@@ -240,20 +244,12 @@ namespace DotnetEdsNIFParse
             child = IntPtr.Zero;
             lock (NifTable.Sync)
             {
-                var node = NifTable.Get(parent);
-                if (node == null)
-                {
-                    return ErrorCode.ERR_INVALID_HANDLE;
-                }
+                NifNode node;
                 ContainerID slot;
-                EdsDataType type;
-                if (!NifSchema.FindSlot(node.Kind, id, out slot, out type))
+                var result = FindSlot(parent, id, out node, out slot, EdsDataType.CONTAINER);
+                if (result != ErrorCode.NONE)
                 {
-                    return ErrorCode.ERR_INVALID_ID;
-                }
-                if (type != EdsDataType.CONTAINER)
-                {
-                    return ErrorCode.ERR_TYPE_MISMATCH;
+                    return result;
                 }
                 object v;
                 if (node.Values.TryGetValue(slot, out v))
@@ -273,20 +269,12 @@ namespace DotnetEdsNIFParse
         {
             lock (NifTable.Sync)
             {
-                var node = NifTable.Get(parent);
-                if (node == null)
-                {
-                    return ErrorCode.ERR_INVALID_HANDLE;
-                }
+                NifNode node;
                 ContainerID slot;
-                EdsDataType type;
-                if (!NifSchema.FindSlot(node.Kind, id, out slot, out type))
+                var result = FindSlot(parent, id, out node, out slot, EdsDataType.CONTAINER_ARRAY);
+                if (result != ErrorCode.NONE)
                 {
-                    return ErrorCode.ERR_INVALID_ID;
-                }
-                if (type != EdsDataType.CONTAINER_ARRAY)
-                {
-                    return ErrorCode.ERR_TYPE_MISMATCH;
+                    return result;
                 }
                 object v;
                 var list = node.Values.TryGetValue(id, out v) ? (List<NifNode>)v : null;
