@@ -42,8 +42,6 @@ namespace CalsaRia.NetworkSettingWizard
 		public NetworkSettingWizardViewModel()
 		{
 			setting = DataManager.Instance.SettingDataStore.SelectedData;
-			// The edit pages read the NSET of the setting being made.
-			DataManager.Instance.SavedNset = setting.NifData.Data.Nset;
 		}
 
 		#region プロパティ
@@ -183,7 +181,6 @@ namespace CalsaRia.NetworkSettingWizard
 		public void Save()
 		{
 			NsetBox nset = setting.NifData.Data.Nset;
-			DataManager.Instance.SavedNset = nset;
 			nset.SetNwst(new NwstBox(nwstSelectedItem), 0);
 			nset.SetActs(new ActsBox(actsSelectedItem), 0);
 			setting.UpdateBinary();
