@@ -7,7 +7,7 @@ namespace CalsaRia.Tests
     /// Network-setting screen: a setting made of new NWST/ACTS entries is listed; a secondary NWST is added and
     /// dropped; an NWST entry is deleted; Cancel keeps the top list. Rules: the secondary list never offers the
     /// primary, an edited entry comes back selected on its side, an empty pool disables its buttons, and a setting
-    /// without NWST or ACTS is not saved.
+    /// without NWST or ACTS is not saved, and a setting's entry that is not in the pool is listed for it and kept.
     /// </summary>
     public class NetworkSettingTests
     {
@@ -151,6 +151,8 @@ namespace CalsaRia.Tests
                 // The secondary that becomes the primary leaves the secondary list.
                 app.Do("pick " + Number(app, "PrimaryPicker") + " " + lan);
                 Assert.Equal(Picker(null, backup), Shown(app, "SecondaryPicker"));
+                Assert.Contains("(disabled)", Line(app, "EditSecondary_Button"));
+                Assert.Contains("(disabled)", Line(app, "DeleteSecondary_Button"));
 
                 app.Do("pick SecondaryPicker " + backup, "click EditSecondary_Button", "type NwstName_Entry Backup 2", "click Save");
                 Assert.Equal(Picker(lan, lan, "Backup 2" + Ether), Shown(app, "PrimaryPicker"));
@@ -159,6 +161,22 @@ namespace CalsaRia.Tests
                 app.Do("click " + Number(app, "EditPrimary_Button"), "type NwstName_Entry LAN 2", "click Save");
                 Assert.Equal(Picker("LAN 2" + Ether, "LAN 2" + Ether, "Backup 2" + Ether), Shown(app, "PrimaryPicker"));
                 Assert.Equal(Picker("Backup 2" + Ether, "Backup 2" + Ether), Shown(app, "SecondaryPicker"));
+            }
+        }
+
+        [Fact]
+        public void EditAndSaveKeepTheSettingsFunctionEntryThatIsNotInThePool()
+        {
+            using (var app = new TestApp())
+            {
+                CreateSetting(app, "Studio Set").Do("click Create new");
+                AddActs(Delete(app, true), "Remote Z").Do("click Cancel");
+                var top = app.Screen;
+
+                app.Do("click Edit");
+                Assert.StartsWith("\"Remote [", Shown(app, "PrimaryPicker", true));
+                app.Do("click Save");
+                Assert.Equal(top, app.Screen);
             }
         }
 

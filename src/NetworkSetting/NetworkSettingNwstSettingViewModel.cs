@@ -59,6 +59,10 @@ namespace CalsaRia.NetworkSetting
         /// </summary>
         private T editingItem;
         private bool isEditingSecondary;
+        /// <summary>
+        /// 編集中の NSET のエントリでデータストアに無いもの（データストアには加えず、この設定の一覧にだけ載せる）
+        /// </summary>
+        private readonly List<T> nsetOnlyItems = new List<T>();
 
         protected abstract IDataStore<T> DataStore { get; }
         protected abstract Guid IdOf(T item);
@@ -74,7 +78,7 @@ namespace CalsaRia.NetworkSetting
 
         protected NetworkSettingItemsViewModel()
         {
-            // 初期選択は編集中の NSET の 1 番目・2 番目と同じ Id のエントリ
+            // 初期選択は編集中の NSET の 1 番目・2 番目のエントリ
             List<T> nsetItems = NsetItems;
             SetItems(FindNsetItem(nsetItems, 0), FindNsetItem(nsetItems, 1));
         }
@@ -184,6 +188,7 @@ namespace CalsaRia.NetworkSetting
         {
             DataStore.Select(item);
             DataStore.Remove();
+            nsetOnlyItems.RemoveAll(own => IdOf(own) == IdOf(item));
             SetItems(Find(primarySelectedItem), Find(secondarySelectedItem));
         }
 
@@ -211,29 +216,43 @@ namespace CalsaRia.NetworkSetting
         }
 
         /// <summary>
-        /// 同じ Id のエントリをデータストアから探す
+        /// 一覧に載せるエントリ：データストアのエントリと、同じ Id がデータストアに無い NSET のエントリ
         /// </summary>
-        protected T Find(T item)
+        private IEnumerable<T> ListedItems
         {
-            return item == null ? null : DataStore.DataList.FirstOrDefault(data => IdOf(data) == IdOf(item));
+            get { return DataStore.DataList.Concat(nsetOnlyItems.Where(own => DataStore.DataList.All(data => IdOf(data) != IdOf(own)))); }
         }
 
         /// <summary>
-        /// NSET のエントリと同じ Id、無ければ同じ内容のエントリ（ファイルやカメラから読んだ設定）
+        /// 同じ Id のエントリを一覧に載せるエントリから探す
+        /// </summary>
+        protected T Find(T item)
+        {
+            return item == null ? null : ListedItems.FirstOrDefault(data => IdOf(data) == IdOf(item));
+        }
+
+        /// <summary>
+        /// NSET のエントリと同じ Id、無ければ同じ内容のエントリ（ファイルやカメラから読んだ設定）。
+        /// データストアに無ければ NSET のエントリそのものを一覧に載せる
         /// </summary>
         private T FindNsetItem(List<T> nsetItems, int index)
         {
             T item = nsetItems != null && nsetItems.Count > index ? nsetItems[index] : null;
-            return item == null ? null : Find(item) ?? DataStore.DataList.FirstOrDefault(data => IsMatch(data, item));
+            T found = item == null ? null : Find(item) ?? DataStore.DataList.FirstOrDefault(data => IsMatch(data, item));
+            if (item != null && found == null)
+            {
+                nsetOnlyItems.Add(item);
+            }
+            return found ?? item;
         }
 
         /// <summary>
-        /// 一覧をデータストアから作り直して選択する（プライマリが無ければ先頭を選び、プライマリはセカンダリにしない）
+        /// 一覧を作り直して選択する（プライマリが無ければ先頭を選び、プライマリはセカンダリにしない）
         /// </summary>
         protected void SetItems(T primary, T secondary)
         {
             isUpdating = true;
-            primaryItems = new ObservableCollection<T>(DataStore.DataList);
+            primaryItems = new ObservableCollection<T>(ListedItems);
             NotifyPropertyChanged("PrimaryItems");
             isUpdating = false;
 
@@ -248,12 +267,12 @@ namespace CalsaRia.NetworkSetting
         /// </summary>
         private void SetSecondaryItems(T secondary)
         {
-            isUpdating = true;
             secondaryItems = new ObservableCollection<T>(primaryItems.Where(item => item != primarySelectedItem));
+            // ピッカーは一覧の入れ替え中に選択の変更を通知する（後で選択を消しても通知は無い）ので、先に新しい選択にする
+            secondarySelectedItem = secondaryItems.Contains(secondary) ? secondary : null;
+            isUpdating = true;
             NotifyPropertyChanged("SecondaryItems");
             isUpdating = false;
-
-            secondarySelectedItem = secondaryItems.Contains(secondary) ? secondary : null;
             NotifyPropertyChanged("SecondarySelectedItem");
         }
     }
