@@ -69,6 +69,10 @@ namespace CalsaRia.Tests
                 app.Do("answer OK", "type Pass_Entry 12345678", "click Save", "click Save");
                 Assert.Contains("\\nStudio\\n" + Properties.Resources.WirelessLANSetting_Choise_NWAuth_WPA2PSK + "\\n",
                     NetworkSettingTests.Line(app, "PrimaryDescriptionDataNwst"));
+
+                // A changed interface offers other wireless values, so its page must be saved again.
+                app.Do("click " + NetworkSettingTests.Number(app, "\"Change setting\""), "pick Interface_Picker Wireless transmitter", "click Save");
+                Assert.Contains(Properties.Resources.NwstSetting_Msg_NeedWirelessSetting, app.Screen);
             }
         }
 

@@ -79,6 +79,8 @@ namespace CalsaRia.NwstSetting
 					return;
 				}
 				EditingItem.Nmtd = value.Value;
+				// インターフェースが変わると無線LAN設定の項目も変わるので、保存し直しが必要
+				IsWirelessSaved = false;
 				NotifyPropertyChanged("SelectedInterface");
 				NotifyPropertyChanged("IsWireless");
 				NotifyDescription();
