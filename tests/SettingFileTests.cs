@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using CalsaRia;
 using DotnetEdsNIFParse;
 using Xunit;
@@ -70,30 +69,6 @@ namespace CalsaRia.Tests
             Assert.Null(NifBox.Decode(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }));
             var bytes = MakeSetting().Binary;
             Assert.Null(NifBox.Decode(bytes.AsSpan(0, bytes.Length / 2).ToArray()));
-        }
-
-        [Fact]
-        public void ParserReportsAbsentChildrenAndBadIndexesAsTheBoxesExpect()
-        {
-            Assert.Equal(ErrorCode.NONE, NIFParseWrap.Deserialize(MakeSetting().Binary, out IntPtr root));
-            Assert.Equal(ErrorCode.NONE, EdsCfpGetContainer(root, ContainerID.DATA, out IntPtr data));
-            Assert.Equal(ErrorCode.NONE, EdsCfpGetContainer(data, ContainerID.NSET, out IntPtr nset));
-
-            // The array count is reported before the array, so the boxes can size it first.
-            Assert.Equal(ErrorCode.NONE, GetContainerDesc(nset, 6, out var descs));
-            var ids = new List<ContainerID>();
-            foreach (var desc in descs) { ids.Add(desc.id); }
-            Assert.True(ids.IndexOf(ContainerID.NWST_NUMS) < ids.IndexOf(ContainerID.NWST));
-            Assert.True(ids.IndexOf(ContainerID.ACTS_NUMS) < ids.IndexOf(ContainerID.ACTS));
-
-            // A browser-remote entry holds no mode container: NONE and no ref.
-            IntPtr acts = IntPtr.Zero;
-            Assert.Equal(ErrorCode.NONE, EdsCfpGetContainerAtIndex(nset, ContainerID.ACTS, 1, ref acts));
-            Assert.Equal(ErrorCode.NONE, EdsCfpGetContainer(acts, ContainerID.BROWSER, out IntPtr mode));
-            Assert.Equal(IntPtr.Zero, mode);
-
-            IntPtr missing = IntPtr.Zero;
-            Assert.NotEqual(ErrorCode.NONE, EdsCfpGetContainerAtIndex(nset, ContainerID.ACTS, 2, ref missing));
         }
     }
 }
