@@ -15,9 +15,10 @@ namespace CalsaRia.Tests
 {
     /// <summary>
     /// ACTS edit screen (top "Create new", network screen, ACTS "Create new"): an FTP entry with a folder picked by
-    /// browsing the local FTP server, port and folder errors refuse Save, FTPS with trust and certificate file, SFTP,
-    /// browser remote, Cancel keeps the pool, browsing a server that does not answer; the FTP form's rules for port,
-    /// folder path, server name, user and password, and which fields Save checks in each mode.
+    /// browsing the local FTP server, port and folder errors refuse Save, FTPS with trust and certificate file, SFTP
+    /// with a folder picked by browsing the local SFTP server with the SFTP login, browser remote, Cancel keeps the
+    /// pool, browsing a server that does not answer; the FTP form's rules for port, folder path, server name, user and
+    /// password, and which fields Save checks in each mode.
     /// </summary>
     public class ActsEditTests
     {
@@ -27,20 +28,25 @@ namespace CalsaRia.Tests
         static IDataStore<ActsBox> Pool => DataManager.Instance.ActsBoxDataStore;
 
         /// <summary>The local FTP server's port (CALSARIA_TEST_FTP_PORT, default 2121); started once if nothing listens.</summary>
-        static readonly Lazy<string> FtpPort = new Lazy<string>(() =>
+        static readonly Lazy<string> FtpPort = new Lazy<string>(() => Server("ftp-server.sh", "CALSARIA_TEST_FTP_PORT", "2121"));
+
+        /// <summary>The local SFTP server's port (CALSARIA_TEST_SFTP_PORT, default 2222); started once if nothing listens.</summary>
+        static readonly Lazy<string> SftpPort = new Lazy<string>(() => Server("sftp-server.sh", "CALSARIA_TEST_SFTP_PORT", "2222"));
+
+        static string Server(string scriptName, string portVariable, string defaultPort)
         {
-            string port = Environment.GetEnvironmentVariable("CALSARIA_TEST_FTP_PORT") ?? "2121";
+            string port = Environment.GetEnvironmentVariable(portVariable) ?? defaultPort;
             if (!Listening(int.Parse(port)))
             {
-                var start = new ProcessStartInfo("bash") { ArgumentList = { Path.Combine(TestApp.SourceDir, ".ci", "ftp-server.sh"), port } };
+                var start = new ProcessStartInfo("bash") { ArgumentList = { Path.Combine(TestApp.SourceDir, ".ci", scriptName), port } };
                 using (var script = Process.Start(start))
                 {
                     script.WaitForExit();
-                    Assert.True(script.ExitCode == 0, "ftp-server.sh " + port + " exited with " + script.ExitCode);
+                    Assert.True(script.ExitCode == 0, scriptName + " " + port + " exited with " + script.ExitCode);
                 }
             }
             return port;
-        });
+        }
 
         static bool Listening(int port)
         {
@@ -170,19 +176,26 @@ namespace CalsaRia.Tests
         }
 
         [Fact]
-        public void SftpWithUserAndPasswordSaves()
+        public void SftpEntryBrowsesTheSftpServerWithItsLoginAndSaves()
         {
+            string port = SftpPort.Value;
             using (var app = new TestApp())
             {
                 OpenNew(app, "Secure copy");
-                Fill(app, (R.Box_Label_Ftpm, R.FTPSetting_Picker_Choise_FtpsMode_SFTP), (R.Box_Label_Ftsn, "192.168.1.20"),
-                    (R.Box_Label_Sfun, "camera"), (R.Box_Label_Sfpw, "sftp-pass"));
+                Fill(app, (R.Box_Label_Ftpm, R.FTPSetting_Picker_Choise_FtpsMode_SFTP), (R.Box_Label_Ftsn, "127.0.0.1"), (R.Box_Label_Ftsp, port),
+                    (R.Box_Label_Sfun, "calsaria"), (R.Box_Label_Sfpw, "wrong"));
                 Assert.DoesNotContain("\"" + R.Box_Label_Fttm + "\"", app.Screen);
-                app.Do("click " + R.COMMON_Button_Save);
+                Browse(app, "click " + R.FTPSetting_Button_Server_Refer);
+                Assert.Contains(R.FTPSetting_Msg_NoGetFolderList, app.Screen);
+
+                Fill(app.Do("answer OK"), (R.Box_Label_Sfpw, "calsaria"));
+                Browse(app, "click " + R.FTPSetting_Button_Server_Refer, "answer photos", "answer 2025", "answer " + R.COMMON_Button_UpFolder);
+                Assert.Contains("/photos\n", app.Screen);
+                app.Do("answer " + R.COMMON_Button_Decide, "click " + R.COMMON_Button_Save);
 
                 var saved = Saved("Secure copy");
-                Assert.Equal((NETWORK_FTPS_MODE_N.NETWORK_FTPS_MODE_SFTP, "192.168.1.20", "camera", "sftp-pass"),
-                    (saved.Ftpm, saved.Ftfs.Ftsn, saved.Sffs.Sfun, saved.Sffs.Sfpw));
+                Assert.Equal((NETWORK_FTPS_MODE_N.NETWORK_FTPS_MODE_SFTP, "127.0.0.1", "/photos", "calsaria", "calsaria"),
+                    (saved.Ftpm, saved.Ftfs.Ftsn, saved.Ftfs.Ftfp, saved.Sffs.Sfun, saved.Sffs.Sfpw));
             }
         }
 

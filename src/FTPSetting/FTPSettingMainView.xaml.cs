@@ -381,7 +381,9 @@ namespace CalsaRia.FTPSetting
             {
                 return;
             }
-            var browser = new FtpFolderBrowser(fvm.InputFTPServerName, fvm.InputFTPServerPort, fvm.InputFtpUserName, fvm.InputFtpUserPass, fvm.IsPassive, fvm.IsFtps);
+            var browser = fvm.IsSftp
+                ? new FtpFolderBrowser(fvm.InputFTPServerName, fvm.InputFTPServerPort, fvm.InputSFTPUserName, fvm.InputSFTPUserPassword)
+                : new FtpFolderBrowser(fvm.InputFTPServerName, fvm.InputFTPServerPort, fvm.InputFtpUserName, fvm.InputFtpUserPass, fvm.IsPassive, fvm.IsFtps);
 
             // 入力中のパスから始める
             var folders = new List<string>();

@@ -3,11 +3,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Threading.Tasks;
+using Renci.SshNet;
 
 namespace CalsaRia.FTPSetting
 {
     /// <summary>
-    /// FTP サーバーのフォルダ参照（フォルダ一覧の取得・フォルダ作成）。通信はスレッドプールで行う
+    /// FTP サーバーのフォルダ参照（フォルダ一覧の取得・フォルダ作成）。FTP/FTPS は FtpWebRequest、SFTP は SSH.NET。
+    /// 通信はスレッドプールで行う
     /// </summary>
     class FtpFolderBrowser
     {
@@ -16,6 +18,7 @@ namespace CalsaRia.FTPSetting
         private NetworkCredential credential;
         private bool usePassive;
         private bool enableSsl;
+        private bool useSftp;
 
         public FtpFolderBrowser(string inServer, string inPort, string inUser, string inPass, bool inUsePassive, bool inEnableSsl)
         {
@@ -24,6 +27,15 @@ namespace CalsaRia.FTPSetting
             credential = new NetworkCredential(inUser, inPass);
             usePassive = inUsePassive;
             enableSsl = inEnableSsl;
+        }
+
+        /// <summary>
+        /// SFTP サーバーのフォルダ参照
+        /// </summary>
+        public FtpFolderBrowser(string inServer, string inPort, string inUser, string inPass)
+            : this(inServer, inPort, inUser, inPass, false, false)
+        {
+            useSftp = true;
         }
 
         /// <summary>
@@ -36,6 +48,20 @@ namespace CalsaRia.FTPSetting
                 try
                 {
                     var folders = new List<string>();
+                    if (useSftp)
+                    {
+                        using (var client = Connect())
+                        {
+                            foreach (var file in client.ListDirectory(inPath))
+                            {
+                                if (file.IsDirectory && file.Name != "." && file.Name != "..")
+                                {
+                                    folders.Add(file.Name);
+                                }
+                            }
+                        }
+                        return folders;
+                    }
                     using (var response = Request(inPath.TrimEnd('/') + "/", WebRequestMethods.Ftp.ListDirectoryDetails))
                     using (var reader = new StreamReader(response.GetResponseStream()))
                     {
@@ -79,6 +105,14 @@ namespace CalsaRia.FTPSetting
             {
                 try
                 {
+                    if (useSftp)
+                    {
+                        using (var client = Connect())
+                        {
+                            client.CreateDirectory(inPath);
+                        }
+                        return true;
+                    }
                     using (Request(inPath, WebRequestMethods.Ftp.MakeDirectory))
                     {
                     }
@@ -100,6 +134,13 @@ namespace CalsaRia.FTPSetting
             request.UsePassive = usePassive;
             request.EnableSsl = enableSsl;
             return (FtpWebResponse)request.GetResponse();
+        }
+
+        private SftpClient Connect()
+        {
+            var client = new SftpClient(server, port, credential.UserName, credential.Password);
+            client.Connect();
+            return client;
         }
     }
 }
