@@ -12,7 +12,8 @@ namespace CalsaRia.Tests
     /// Camera operation on the top screen and the camera pages: the picker lists supported cameras only
     /// (and numbers cameras of the same name), a setting is written to a set, read back and deleted (writing
     /// over a set warns first; closing a page releases the camera's UI lock), the MAC page, a camera that is
-    /// gone, and the write-enable rule (model 0x80000421 takes no LAN setting).
+    /// gone, cameras plugged in and out while the app runs, the set page's error messages, and the write-enable
+    /// rule (model 0x80000421 takes no LAN setting).
     /// </summary>
     public class CameraTests
     {
@@ -39,6 +40,17 @@ namespace CalsaRia.Tests
             setting.NifData.Data.Nset.SetActs(new ActsBox { Anme = "Upload" }, 0);
             setting.UpdateBinary();
             return setting;
+        }
+
+        /// <summary>Runs empty commands until the camera events posted to the UI thread show the change.</summary>
+        static void WaitFor(TestApp app, Func<string, bool> shown)
+        {
+            for (int i = 0; i < 100 && !shown(app.Screen); i++)
+            {
+                System.Threading.Thread.Sleep(50);
+                app.Do("");
+            }
+            Assert.True(shown(app.Screen), app.Screen);
         }
 
         static byte[] StoredSet(TestApp app, string port, int set) =>
@@ -120,9 +132,47 @@ namespace CalsaRia.Tests
         {
             using (var app = new TestApp(withCameras: true))
             {
-                File.Delete(Path.Combine(app.CameraDir, "usb1.xml"));
+                // The file stays (a removed one is seen as unplugged), but the camera no longer answers.
+                File.WriteAllText(Path.Combine(app.CameraDir, "usb1.xml"), "");
                 app.Do("click ReadFromCameraButton");
                 Assert.Contains(Properties.Resources.COMMON_Msg_CameraConnection_Failed, app.Screen);
+            }
+        }
+
+        [Fact]
+        public void CameraPluggedInIsListedAndUnpluggingItClosesItsSetPage()
+        {
+            using (var app = new TestApp())
+            {
+                File.Copy(Path.Combine(TestApp.SourceDir, "stubs", "CameraSdk", "sample", "usb2.xml"), Path.Combine(app.CameraDir, "usb2.xml"));
+                WaitFor(app, screen => screen.Contains("\"" + X8 + "\" [" + X8 + "]"));
+
+                app.Do("click ReadFromCameraButton");
+                Assert.StartsWith("Page: CameraBelrenoDatasMainPage", app.Screen);
+                File.Delete(Path.Combine(app.CameraDir, "usb2.xml"));
+                WaitFor(app, screen => screen.StartsWith("Page: TopMainPage"));
+                Assert.DoesNotContain(X8, app.Screen);
+            }
+        }
+
+        [Fact]
+        public void SetPageSaysCommandFailedOrCameraNotConnected()
+        {
+            using (var app = new TestApp(withCameras: true))
+            {
+                app.Do("click ChangeToCameraButton", "pick SetPicker " + Properties.Resources.CameraBelrenoDatas_Msg_Index + " 5: "
+                    + Properties.Resources.CameraBelrenoDatas_Label_SettingNone);
+                var file = Path.Combine(app.CameraDir, "usb1.xml");
+                var camera = XDocument.Load(file);
+                camera.Root.Element("SetCount").Value = "4";
+                camera.Save(file);
+                app.Do("click ActionButton", "answer " + Properties.Resources.COMMON_Button_Delete);
+                Assert.Contains(Properties.Resources.CameraBelrenoDatas_Msg_CommandFail, app.Screen);
+
+                File.WriteAllText(file, "");
+                app.Do("answer OK", "pick SetPicker " + Properties.Resources.CameraBelrenoDatas_Msg_Index + " 1: " + Properties.Resources.CameraBelrenoDatas_Label_SettingNone,
+                    "click ActionButton", "answer " + Properties.Resources.COMMON_Button_Delete);
+                Assert.Contains(Properties.Resources.CameraBelrenoDatas_Msg_CamNotConnect, app.Screen);
             }
         }
 

@@ -19,6 +19,11 @@ namespace CalsaRia.CameraBelrenoDatas
         /// </summary>
         public enum ActionResult { Success, CommandFail, CamNotConnect, NotSelect, Unknown }
 
+        /// <summary>
+        /// SDK のエラー：カメラが見つからない（切断された）
+        /// </summary>
+        private const uint ErrorDeviceNotFound = 0x00000080;
+
         #region INotifyPropertyChangedメンバ
         public event PropertyChangedEventHandler PropertyChanged;
         protected void NotifyPropertyChanged(String inName)
@@ -142,7 +147,8 @@ namespace CalsaRia.CameraBelrenoDatas
             }
             if (err != null)
             {
-                result = err.ErrorID == 0 ? ActionResult.Success : ActionResult.CamNotConnect;
+                result = err.ErrorID == 0 ? ActionResult.Success
+                    : err.ErrorID == ErrorDeviceNotFound ? ActionResult.CamNotConnect : ActionResult.CommandFail;
             }
             RefreshSetList();
             return result;

@@ -1,9 +1,12 @@
 // Stand-in for the camera SDK (simulated cameras from files), written from the app's callers:
-// detection and connection. The attached cameras are the *.xml files in the folder named by the
-// environment variable CALSARIA_CAMERA_DIR (unset or missing folder: no cameras).
+// detection, connection and the camera events. The attached cameras are the *.xml files in the
+// folder named by the environment variable CALSARIA_CAMERA_DIR (unset or missing folder: no
+// cameras); a file that appears or disappears there is a camera plugged in or out.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Threading;
 
 namespace com.canon.eos
 {
@@ -22,6 +25,9 @@ namespace com.canon.eos
         private readonly List<Action<EOSEvent.EventType, object, EOSEvent>> listeners = new List<Action<EOSEvent.EventType, object, EOSEvent>>();
         private bool initialized;
         private EOSCamera connectedCamera;
+        private SynchronizationContext eventContext;
+        private FileSystemWatcher watcher;
+        private List<string> cameraFiles = new List<string>();
 
         private EOSCore()
         {
@@ -39,19 +45,39 @@ namespace com.canon.eos
         {
         }
 
+        /// <summary>
+        /// Starts the SDK and watches the camera folder. Events go to the listeners on the
+        /// SynchronizationContext current here (the app's UI thread), or on the watcher's thread if none.
+        /// </summary>
         public EOSError initialize()
         {
             initialized = true;
+            eventContext = SynchronizationContext.Current;
+            cameraFiles = ListCameraFiles();
+            watcher?.Dispose();
+            watcher = null;
+            string dir = CameraDir();
+            if (dir != null)
+            {
+                watcher = new FileSystemWatcher(dir, "*.xml");
+                watcher.Created += OnCameraFolderChanged;
+                watcher.Deleted += OnCameraFolderChanged;
+                watcher.Renamed += OnCameraFolderChanged;
+                watcher.EnableRaisingEvents = true;
+            }
             return new EOSError(EOSError.OK);
         }
 
         /// <summary>
-        /// Stops the SDK; the connected camera is dropped.
+        /// Stops the SDK; the connected camera and the listeners are dropped, the camera folder no longer watched.
         /// </summary>
         public EOSError terminate()
         {
             initialized = false;
             connectedCamera = null;
+            listeners.Clear();
+            watcher?.Dispose();
+            watcher = null;
             return new EOSError(EOSError.OK);
         }
 
@@ -61,7 +87,8 @@ namespace com.canon.eos
         }
 
         /// <summary>
-        /// Keeps the listener. The stand-in raises no events.
+        /// Keeps the listener: it gets CAMERADETECT (the new detect list) when a camera file appears
+        /// or disappears, and CAMERADISCONNECT (the camera) when the connected camera's file goes.
         /// </summary>
         public void addEventListener(EOSEvent.EventType eventType, Action<EOSEvent.EventType, object, EOSEvent> listener)
         {
@@ -146,6 +173,46 @@ namespace com.canon.eos
         public EOSCamera getConnectedCamera()
         {
             return connectedCamera;
+        }
+
+        private void OnCameraFolderChanged(object sender, FileSystemEventArgs e)
+        {
+            if (eventContext != null)
+            {
+                eventContext.Post(_ => RaiseCameraEvents(), null);
+            }
+            else
+            {
+                RaiseCameraEvents();
+            }
+        }
+
+        /// <summary>
+        /// Compares the camera files with those seen last and raises the events for the change.
+        /// </summary>
+        private void RaiseCameraEvents()
+        {
+            List<string> files = ListCameraFiles();
+            if (!initialized || files.SequenceEqual(cameraFiles))
+            {
+                return;
+            }
+            cameraFiles = files;
+            Raise(EOSEvent.EventID.CAMERADETECT, getDetectCameraList());
+            EOSCamera lost = connectedCamera;
+            if (lost != null && cameras.Any(c => c.Value == lost && !files.Contains(c.Key)))
+            {
+                Raise(EOSEvent.EventID.CAMERADISCONNECT, lost);
+                connectedCamera = null;
+            }
+        }
+
+        private void Raise(EOSEvent.EventID eventId, object eventArg)
+        {
+            foreach (Action<EOSEvent.EventType, object, EOSEvent> listener in listeners.ToArray())
+            {
+                listener(EOSEvent.EventType.OBJECT_EVENT, this, new EOSEvent(eventId, eventArg));
+            }
         }
 
         private static string CameraDir()

@@ -1,5 +1,5 @@
 // Stand-in for the camera SDK (simulated cameras from files), written from the app's callers:
-// the event type the app's listener receives. The stand-in never raises events.
+// the event the app's listener receives (raised by EOSCore when camera files come and go).
 namespace com.canon.eos
 {
     /// <summary>
