@@ -171,7 +171,8 @@ namespace CalsaRia.Tests
             {
                 CreateSetting(app, "Studio Set").Do("click Create new");
                 AddActs(Delete(app, true), "Remote Z").Do("click Cancel");
-                var top = app.Screen;
+                app.Restart();
+                var top = app.Do("pick 19 Studio Set [Browser remote] [Ethernet]").Screen;
 
                 app.Do("click Edit");
                 Assert.StartsWith("\"Remote [", Shown(app, "PrimaryPicker", true));

@@ -11,7 +11,7 @@ namespace CalsaRia.NetworkSetting
         protected override IDataStore<ActsBox> DataStore => DataManager.Instance.ActsBoxDataStore;
         protected override Guid IdOf(ActsBox item) => item.Id;
         protected override bool IsMatch(ActsBox item1, ActsBox item2) => ActsBox.IsMatchBox(item1, item2);
-        protected override List<ActsBox> NsetItems => DataManager.Instance.SavedNset?.ActsBox;
+        protected override List<ActsBox> NsetItems => DataManager.Instance.SavedNset?.ActsBox?.ConvertAll(box => new ActsBox(box));
         protected override void SetNsetItem(ActsBox item, int index) => DataManager.Instance.SavedNset.SetActs(item == null ? null : new ActsBox(item), index);
 
         public bool RememberPrimaryIndex() { return SelectForEdit(PrimarySelectedItem, false); }

@@ -14,7 +14,7 @@ namespace CalsaRia.NetworkSetting
         protected override IDataStore<NwstBox> DataStore => DataManager.Instance.NwstBoxDataStore;
         protected override Guid IdOf(NwstBox item) => item.Id;
         protected override bool IsMatch(NwstBox item1, NwstBox item2) => NwstBox.IsMatchBox(item1, item2);
-        protected override List<NwstBox> NsetItems => DataManager.Instance.SavedNset?.NwstBox;
+        protected override List<NwstBox> NsetItems => DataManager.Instance.SavedNset?.NwstBox?.ConvertAll(box => new NwstBox(box));
         protected override void SetNsetItem(NwstBox item, int index) => DataManager.Instance.SavedNset.SetNwst(item == null ? null : new NwstBox(item), index);
 
         public bool SelectPrimaryIndex() { return SelectForEdit(PrimarySelectedItem, false); }
@@ -68,7 +68,7 @@ namespace CalsaRia.NetworkSetting
         protected abstract Guid IdOf(T item);
         protected abstract bool IsMatch(T item1, T item2);
         /// <summary>
-        /// 編集中の NSET のエントリ（0: プライマリ、1: セカンダリ）
+        /// 編集中の NSET のエントリのコピー（コピーで表示名が付く。0: プライマリ、1: セカンダリ）
         /// </summary>
         protected abstract List<T> NsetItems { get; }
         /// <summary>
