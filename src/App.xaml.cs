@@ -85,10 +85,10 @@ namespace CalsaRia
 
                 // バイナリ復号
                 FileStream fs;
-                // All three files are read inside one try block, so a missing or unreadable
-                // SettingData.bin also stops NwstData.bin and ActsData.bin from being read. The
-                // stores then keep whatever was added before the exception.
-                fs = new FileStream(writeDirStr + "SettingData.bin", FileMode.Open, FileAccess.Read);
+                // A missing file is skipped. All three files are read inside one try block, so an
+                // unreadable file stops the rest from being read; the catch below then keeps
+                // TerminateApp from saving the partly filled stores over the files.
+                fs = File.Exists(writeDirStr + "SettingData.bin") ? new FileStream(writeDirStr + "SettingData.bin", FileMode.Open, FileAccess.Read) : null;
                 if (fs != null)
                 {
                     var serializer = new XmlSerializer(typeof(SettingData[]));
@@ -112,7 +112,7 @@ namespace CalsaRia
                     mems.Close();
                 }
 
-                fs = new FileStream(writeDirStr + "NwstData.bin", FileMode.Open, FileAccess.Read);
+                fs = File.Exists(writeDirStr + "NwstData.bin") ? new FileStream(writeDirStr + "NwstData.bin", FileMode.Open, FileAccess.Read) : null;
                 if (fs != null)
                 {
                     var serializer = new XmlSerializer(typeof(NwstBox[]));
@@ -128,7 +128,7 @@ namespace CalsaRia
                     fs.Close();
                 }
 
-                fs = new FileStream(writeDirStr + "ActsData.bin", FileMode.Open, FileAccess.Read);
+                fs = File.Exists(writeDirStr + "ActsData.bin") ? new FileStream(writeDirStr + "ActsData.bin", FileMode.Open, FileAccess.Read) : null;
                 if (fs != null)
                 {
                     var serializer = new XmlSerializer(typeof(ActsBox[]));
@@ -146,6 +146,8 @@ namespace CalsaRia
             catch (Exception e)
             {
                 Console.WriteLine(e.ToString());
+                // As for a file that cannot be decrypted, the files are left untouched on exit.
+                DataManager.Instance.initializeDataError.ErrorCode = ENSTError.ERROR_CODE.ENST_ERROR_APP_REQUIRE_UPDATE;
                 return;
             }
         }

@@ -16,19 +16,14 @@ namespace CalsaRia
                 return "DATA";
             }
         }
-        private NsetBox nset;
-
         public DataBox()
         {
             containerId = ContainerID.CTID_WFTUTIL_DATA;
         }
-        /// <summary>
-        /// This constructor only sets the private field. It neither sets containerId nor stores the
-        /// set as a child entry, so Nset and the Description properties still read from child data.
-        /// </summary>
         public DataBox(NsetBox inNset)
         {
-            nset = inNset;
+            containerId = ContainerID.CTID_WFTUTIL_DATA;
+            Nset = inNset;
         }
 
         // nset
@@ -48,13 +43,12 @@ namespace CalsaRia
         {
             get
             {
-                // Validity follows the private field, not the stored child entry. A box built with
-                // the parameterless constructor is therefore never valid.
-                if (nset == null)
+                // Validity follows the stored child entry.
+                if (Nset == null)
                 {
                     return false;
                 }
-                return (base.IsValid && nset.IsValid);
+                return (base.IsValid && Nset.IsValid);
             }
         }
 

@@ -33,13 +33,13 @@ namespace CalsaRia
 			case NETWORK_AUTHENTICATION_N.NETWORK_AUTHENTICATION_SHAREKEY:
 				ret = Resources.WirelessLANSetting_Choise_NWAuth_Shared;
 				break;
-			// The label chosen for each WPA value follows the resource names as written; keep them
-			// in step when adding options.
+			// WPA-PSK auto takes WPA or WPA2, so it carries the "WPA/WPA2" label; WPA2-PSK auto
+			// carries the "WPA2" one.
 			case NETWORK_AUTHENTICATION_N.NETWORK_AUTHENTICATION_WPAPSK_AUTO:
-				ret = Resources.WirelessLANSetting_Choise_NWAuth_WPA2PSK;
+				ret = Resources.WirelessLANSetting_Choise_NWAuth_WPAWPA2PSK;
 				break;
 			case NETWORK_AUTHENTICATION_N.NETWORK_AUTHENTICATION_WPA2PSK_AUTO:
-				ret = Resources.WirelessLANSetting_Choise_NWAuth_WPAWPA2PSK;
+				ret = Resources.WirelessLANSetting_Choise_NWAuth_WPA2PSK;
 				break;
 			case NETWORK_AUTHENTICATION_N.NETWORK_AUTHENTICATION_WPA_1X_ENTERP:
 				ret = Resources.WirelessLANSetting_Choise_NWAuth_WPAWPA2EnterPz;

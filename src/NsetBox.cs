@@ -333,8 +333,7 @@ namespace CalsaRia
         }
 
         /// <summary>
-        /// Works on a freshly deserialized list and never calls SetNewData, so the stored entries
-        /// and Nwnm are left as they were.
+        /// Removes the second of two entries; Nwnm follows the list length, as in SetNwst.
         /// </summary>
         public void RemoveSecondaryNwst()
         {
@@ -347,6 +346,8 @@ namespace CalsaRia
             if (nwstBoxList.Count == 2)
             {
                 nwstBoxList.RemoveAt(1);
+                SetNewData(cID, nwstBoxList);
+                this.Nwnm = (uint)nwstBoxList.Count;
             }
         }
 
@@ -400,8 +401,7 @@ namespace CalsaRia
             }
         }       
         /// <summary>
-        /// Like RemoveSecondaryNwst, it edits only a deserialized copy and never stores it, so the
-        /// saved ACTS entries and Acnm are unchanged.
+        /// Like RemoveSecondaryNwst: removes the second of two entries, and Acnm follows.
         /// </summary>
         public void RemoveSecondaryActs()
         {
@@ -414,6 +414,8 @@ namespace CalsaRia
             if (actsBoxList.Count == 2)
             {
                 actsBoxList.RemoveAt(1);
+                SetNewData(cID, actsBoxList);
+                this.Acnm = (uint)actsBoxList.Count;
             }
 
         }
@@ -589,17 +591,17 @@ namespace CalsaRia
             { return false; }
             if (box1.Acnm != box2.Acnm)
             { return false; }
-            if (box1.NwstBox.Count != box2.NwstBox.Count)
+            if ((box1.NwstBox?.Count ?? 0) != (box2.NwstBox?.Count ?? 0))
             { return false; }
 
-            for (int i = 0; i < box1.NwstBox.Count; i++)
+            for (int i = 0; i < (box1.NwstBox?.Count ?? 0); i++)
             {
                 if (!CalsaRia.NwstBox.IsMatchBox(box1.NwstBox[i], box2.NwstBox[i]))
                 { return false; }
             }
-            if (box1.ActsBox.Count != box2.ActsBox.Count)
+            if ((box1.ActsBox?.Count ?? 0) != (box2.ActsBox?.Count ?? 0))
             { return false; }
-            for (int i = 0; i < box1.ActsBox.Count; i++)
+            for (int i = 0; i < (box1.ActsBox?.Count ?? 0); i++)
             {
                 if (!CalsaRia.ActsBox.IsMatchBox(box1.ActsBox[i], box2.ActsBox[i]))
                 { return false; }

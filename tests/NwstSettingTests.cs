@@ -69,6 +69,7 @@ namespace CalsaRia.Tests
                 app.Do("answer OK", "type Pass_Entry 12345678", "click Save", "click Save");
                 Assert.Contains("\\nStudio\\n" + Properties.Resources.WirelessLANSetting_Choise_NWAuth_WPA2PSK + "\\n",
                     NetworkSettingTests.Line(app, "PrimaryDescriptionDataNwst"));
+                Assert.Equal(Properties.Resources.WirelessLANSetting_Choise_NWAuth_WPAWPA2PSK, NetworkAuthentication.ModeString(NETWORK_AUTHENTICATION_N.NETWORK_AUTHENTICATION_WPAPSK_AUTO));
 
                 // A changed interface offers other wireless values, so its page must be saved again.
                 app.Do("click " + NetworkSettingTests.Number(app, "\"Change setting\""), "pick Interface_Picker Wireless transmitter", "click Save");
@@ -86,7 +87,10 @@ namespace CalsaRia.Tests
                 Assert.Contains("Label \"" + Properties.Resources.Box_Label_Crtp + "\"", app.Screen);
                 Assert.DoesNotContain("Label \"" + Properties.Resources.Box_Label_Wnau + "\"", app.Screen);
 
-                app.Do("type SSID_Entry CamAP", "pick 6 6", "type Pass_Entry abcdefgh", "click Save");
+                // Hiding the key by a change of encryption clears it.
+                app.Do("type SSID_Entry CamAP", "pick 6 6", "type Pass_Entry abcdefgh", "pick 8 None", "pick 8 AES");
+                Assert.Contains("Pass_Entry \"\"", app.Screen);
+                app.Do("type Pass_Entry abcdefgh", "click Save");
                 Assert.Contains("\\nCamAP\\n6\\n", NetworkSettingTests.Line(app, "\"AP\\n"));
 
                 app.Do("pick Connection_Picker Infrastructure", "click WirelessLAN_Button", "pick 7 Shared", "type Pass_Entry abcdefghijklm", "click Save");

@@ -64,6 +64,20 @@ namespace CalsaRia.Tests
         }
 
         [Fact]
+        public void RemovingTheSecondEntriesKeepsTheCountsAndSetsWithoutListsMatch()
+        {
+            var nset = MakeSetting().NifData.Data.Nset;
+            nset.RemoveSecondaryNwst();
+            nset.RemoveSecondaryActs();
+            Assert.Single(nset.NwstBox);
+            Assert.Single(nset.ActsBox);
+            Assert.Equal(1u, nset.Nwnm);
+            Assert.Equal(1u, nset.Acnm);
+            Assert.True(new DataBox { Nset = nset }.IsValid);
+            Assert.True(NsetBox.IsMatchBox(new NsetBox(), new NsetBox()));
+        }
+
+        [Fact]
         public void BytesThatAreNoSettingFileDoNotDecode()
         {
             Assert.Null(NifBox.Decode(new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 }));

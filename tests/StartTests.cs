@@ -96,6 +96,26 @@ namespace CalsaRia.Tests
         }
 
         [Fact]
+        public void AMissingFileIsSkippedAndOneThatDoesNotReadIsNotOverwritten()
+        {
+            using (var app = new TestApp())
+            {
+                // Edit puts the setting's entries into the pools.
+                app.Answer(WriteSettingFile(app.Root)).Do("click Open NWST File", "answer OK", "click EditNetworkSettingButton", "click Cancel");
+                var nwst = app.DataDir + "NwstData.bin";
+                app.Restart(() => File.Delete(app.DataDir + "SettingData.bin"));
+                app.Restart();
+                Assert.Contains("Office LAN", Decrypt(nwst));
+
+                app.Restart(() => Encrypt(app.DataDir + "SettingData.bin", "<ArrayOfSettingData><SettingData>"));
+                Assert.Contains(Properties.Resources.App_Msg_NewFormatDataFound, app.Screen);
+                app.Do("answer OK");
+                app.Restart();
+                Assert.Contains("Office LAN", Decrypt(nwst));
+            }
+        }
+
+        [Fact]
         public void DataOfAnOlderVersionIsRead()
         {
             using (var app = new TestApp())

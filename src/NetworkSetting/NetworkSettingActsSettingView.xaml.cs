@@ -227,7 +227,7 @@ namespace CalsaRia.NetworkSetting
                 // page-disappearing event, which carries a sender, triggers that refresh.
                 if (sender != null)
                 {
-                    this.Parent.FindByName<NetworkSettingNwstSettingView>(nameof(NetworkSettingNwstSettingView)).NextPage_Disappearing(null, null);
+                    this.Parent?.FindByName<NetworkSettingNwstSettingView>(nameof(NetworkSettingNwstSettingView))?.NextPage_Disappearing(null, null);
                 }
             }
         }

@@ -226,8 +226,8 @@ namespace CalsaRia.NetworkSetting
                 // when sender is set keeps the two views from calling each other back and forth.
                 if (sender != null)
                 {
-                    NetworkSettingActsSettingView net = this.Parent.FindByName<NetworkSettingActsSettingView>("NetworkSettingActsSettingView");
-                    net.NextPage_Disappearing(null, null);
+                    NetworkSettingActsSettingView net = this.Parent?.FindByName<NetworkSettingActsSettingView>("NetworkSettingActsSettingView");
+                    net?.NextPage_Disappearing(null, null);
                 }
             }
         }

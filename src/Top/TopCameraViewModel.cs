@@ -446,9 +446,10 @@ namespace CalsaRia.Top
 				//バインドも更新する
 				DetectedCameraList = preCameraList;
 				//カメラが選択されていない、もしくは選択中のカメラは存在しない場合
-				if (_SelectedCamera == null && preCameraList.Count > 0 )
+				if ((_SelectedCamera == null || !preCameraList.Exists (c => c.Name == _SelectedCamera.Name)) && preCameraList.Count > 0 )
 				{
-					// With nothing selected yet, the first supported camera is picked.
+					// With nothing selected yet, or the selected camera gone, the first supported
+					// camera is picked.
 					tmpSelectedCamera = preCameraList [0];
 				}
 

@@ -89,10 +89,10 @@ namespace CalsaRia.Top
 									subNameNew += "~(" + (no + 1) + ")~";
 									dataList[j].NifData.Data.Nset.SnmeSubName = subNameNew;
 								}
-								else
+								else if (dataList[j].NifData != null && dataList[j].NifData.Data != null
+									&& dataList[j].NifData.Data.Nset != null)
 								{
-									// Entries that get a new suffix here must have
-									// NifData.Data.Nset set, since this write has no null checks.
+									// An entry without NifData.Data.Nset gets no suffix.
 									// With three equal names, the pass for the last entry gives
 									// the middle one "~(1)~" and the first one "~(2)~".
 									dataList[j].NifData.Data.Nset.SnmeSubName = subName + "~(" + cnt + ")~";

@@ -325,9 +325,9 @@ namespace CalsaRia.WirelessLANSetting
                 else
                 {
                     Pass_Form.IsVisible = false;
-                    // This branch clears the key only while initializing, which is the reverse of
-                    // the condition used in the EAP branch.
-                    if (onInitializing)
+                    // As in the EAP branch, hiding the key field clears its value, except while the
+                    // page is being built.
+                    if (!onInitializing)
                     {
                         wirelessLanSettingViewModel.ResetInputPassword();
                     }
