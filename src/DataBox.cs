@@ -43,12 +43,13 @@ namespace CalsaRia
         {
             get
             {
-                // Validity follows the stored child entry.
-                if (Nset == null)
+                // Validity follows the stored child entry, deserialized once.
+                NsetBox nset = Nset;
+                if (nset == null)
                 {
                     return false;
                 }
-                return (base.IsValid && Nset.IsValid);
+                return (base.IsValid && nset.IsValid);
             }
         }
 
