@@ -74,12 +74,12 @@ namespace CalsaRia.NetworkSetting
             {
                 // The selected item is captured before the await, so the item named in the dialog
                 // is the one deleted.
-                ActsBox selecedItem = vm.PrimarySelectedItem;
-                if (selecedItem == null)
+                ActsBox selectedItem = vm.PrimarySelectedItem;
+                if (selectedItem == null)
                 {
                     return;
                 }
-                string title = selecedItem.Anme_ForDisp;
+                string title = selectedItem.Anme_ForDisp;
 
                 bool result = await CommonMessageUtil.DisplayAlertDialog(
                     Properties.Resources.COMMON_Button_DeleteSetting,
@@ -89,7 +89,7 @@ namespace CalsaRia.NetworkSetting
                     );
                 if (result)
                 {
-                    vm.DeletePrimaryItem(selecedItem);
+                    vm.DeletePrimaryItem(selectedItem);
                 }
                 // This check runs even when the user cancels the dialog. With no data left, the
                 // primary buttons are disabled and the secondary open button is hidden.
@@ -113,12 +113,12 @@ namespace CalsaRia.NetworkSetting
         }
         private async void OnDeleteSecondary(object sender, EventArgs e)
         {
-            ActsBox selecedItem = vm.SecondarySelectedItem;
-            if (selecedItem == null)
+            ActsBox selectedItem = vm.SecondarySelectedItem;
+            if (selectedItem == null)
             {
                 return;
             }
-            string title = selecedItem.Anme_ForDisp;
+            string title = selectedItem.Anme_ForDisp;
 
             bool result = await CommonMessageUtil.DisplayAlertDialog(
                 Properties.Resources.COMMON_Button_DeleteSetting,
@@ -128,11 +128,11 @@ namespace CalsaRia.NetworkSetting
                 );
             if (result)
             {
-                vm.DeleteSecondaryItem(selecedItem);
+                vm.DeleteSecondaryItem(selectedItem);
                 SetSecondaryButtonEnable(false);
             }
         }
-        private void OnSelctPrimary(object sender, EventArgs e)
+        private void OnSelectPrimary(object sender, EventArgs e)
         {
             if (vm.PrimarySelectedItem != null && SecondoryActs_Form.IsVisible == false)
             {
@@ -152,8 +152,8 @@ namespace CalsaRia.NetworkSetting
             {
                 // The related view may be missing from the parent, in which case no refresh
                 // happens.
-                var tag = this.Parent?.FindByName<NetworkSettingNwstSettingView>(nameof(NetworkSettingNwstSettingView));
-                tag?.UpdatePrimaryNwstList();
+                var nwstView = this.Parent?.FindByName<NetworkSettingNwstSettingView>(nameof(NetworkSettingNwstSettingView));
+                nwstView?.UpdatePrimaryNwstList();
             }
         }
 
@@ -174,8 +174,8 @@ namespace CalsaRia.NetworkSetting
             // FTP mode.
             if (vm.PrimarySelectedItem?.Mode == DotnetEdsNIFParse.NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.NETWORK_COMMUNICATION_MODE_FTP)
             {
-                var tag = this.Parent?.FindByName<NetworkSettingNwstSettingView>(nameof(NetworkSettingNwstSettingView));
-                tag?.UpdatePrimaryNwstList();
+                var nwstView = this.Parent?.FindByName<NetworkSettingNwstSettingView>(nameof(NetworkSettingNwstSettingView));
+                nwstView?.UpdatePrimaryNwstList();
             }
         }
 
@@ -199,7 +199,7 @@ namespace CalsaRia.NetworkSetting
 
                 // The list must be reloaded before the checks below, because they read the data
                 // state after the edit.
-                vm.ReroadItemList();
+                vm.ReloadItemList();
                 if (vm.IsDataEmptyCheck() == false && DataManager.Instance.SettingDataStore.SelectedData.isNotFtpData == false)
                 {
                     SetPrimaryButtonEnable(true);

@@ -19,6 +19,6 @@ namespace CalsaRia.NetworkSetting
         public void EditNewActsData() { EditNew(new ActsBox()); }
         public void DeletePrimaryItem(ActsBox item) { Delete(item); }
         public void DeleteSecondaryItem(ActsBox item) { Delete(item); }
-        public void ReroadItemList() { Reload(); }
+        public void ReloadItemList() { Reload(); }
     }
 }

@@ -23,7 +23,7 @@ namespace CalsaRia.NetworkSetting
 
         /// <summary>
         /// Selects the first item only when the list is non-empty and nothing is selected yet.
-        /// Setting SelectedIndex raises OnSelctPrimary, which enables the primary buttons.
+        /// Setting SelectedIndex raises OnSelectPrimary, which enables the primary buttons.
         /// </summary>
         private void InitSelect()
         {
@@ -72,8 +72,7 @@ namespace CalsaRia.NetworkSetting
 
         private void OnEditPrimary(object sender, EventArgs e)
         {
-            bool result = vm.SelectPrimaryIndex();
-            if (result)
+            if (vm.SelectPrimaryIndex())
             {
                 PageManager.Instance.NextPage = PageManager.PAGE_TYPE.PAGE_NWST;
                 PageManager.Instance.ParentPage = PageManager.PAGE_TYPE.PAGE_NETWORK;
@@ -86,8 +85,7 @@ namespace CalsaRia.NetworkSetting
 
         private async void OnDeletePrimary(object sender, EventArgs e)
         {
-            bool indexResult = vm.SelectPrimaryIndex();
-            if (indexResult == true)
+            if (vm.SelectPrimaryIndex())
             {
                 var selItem = vm.PrimarySelectedItem;
                 if (selItem == null)
@@ -95,8 +93,8 @@ namespace CalsaRia.NetworkSetting
                     return;
                 }
 
-                string item = selItem.Nmme_ForDisp;
-                bool result = await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.COMMON_Button_DeleteSetting, Properties.Resources.NetworkSettingNwst_Msg_DeleteSettingCinfirm + "\n " + item,
+                string title = selItem.Nmme_ForDisp;
+                bool result = await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.COMMON_Button_DeleteSetting, Properties.Resources.NetworkSettingNwst_Msg_DeleteSettingCinfirm + "\n " + title,
                     Properties.Resources.COMMON_Button_Delete, Properties.Resources.COMMON_Button_Cancel);
                 if (result == true)
                 {
@@ -115,8 +113,7 @@ namespace CalsaRia.NetworkSetting
 
         private void OnEditSecondary(object sender, EventArgs e)
         {
-            bool result = vm.SelectSecondaryIndex();
-            if (result)
+            if (vm.SelectSecondaryIndex())
             {
                 PageManager.Instance.NextPage = PageManager.PAGE_TYPE.PAGE_NWST;
                 PageManager.Instance.ParentPage = PageManager.PAGE_TYPE.PAGE_NETWORK;
@@ -137,8 +134,8 @@ namespace CalsaRia.NetworkSetting
                 return;
             }
 
-            string item = selItem.Nmme_ForDisp;
-            bool result = await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.COMMON_Button_DeleteSetting, Properties.Resources.NetworkSettingNwst_Msg_DeleteSettingCinfirm + "\n " + item,
+            string title = selItem.Nmme_ForDisp;
+            bool result = await CommonMessageUtil.DisplayAlertDialog(Properties.Resources.COMMON_Button_DeleteSetting, Properties.Resources.NetworkSettingNwst_Msg_DeleteSettingCinfirm + "\n " + title,
                 Properties.Resources.COMMON_Button_Delete, Properties.Resources.COMMON_Button_Cancel);
             if (result == true)
             {
@@ -149,7 +146,7 @@ namespace CalsaRia.NetworkSetting
             }
         }
 
-        private void OnSelctPrimary(object sender, EventArgs e)
+        private void OnSelectPrimary(object sender, EventArgs e)
         {
             // The open button is shown only while the secondary form is hidden. Once the form is
             // open, its own close button takes over.
@@ -226,8 +223,8 @@ namespace CalsaRia.NetworkSetting
                 // when sender is set keeps the two views from calling each other back and forth.
                 if (sender != null)
                 {
-                    NetworkSettingActsSettingView net = this.Parent?.FindByName<NetworkSettingActsSettingView>("NetworkSettingActsSettingView");
-                    net?.NextPage_Disappearing(null, null);
+                    NetworkSettingActsSettingView actsView = this.Parent?.FindByName<NetworkSettingActsSettingView>("NetworkSettingActsSettingView");
+                    actsView?.NextPage_Disappearing(null, null);
                 }
             }
         }

@@ -125,7 +125,7 @@ namespace CalsaRia.Top
         {
             // Reload first, because the selection check below depends on the list as it now
             // stands.
-            vm.ReroadItemList();
+            vm.ReloadItemList();
 
             UpdateBtnAndSelectState();
         }

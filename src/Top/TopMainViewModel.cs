@@ -188,7 +188,7 @@ namespace CalsaRia.Top
 		/// <summary>
 		/// データ一覧の表示を変更する
 		/// </summary>
-		public void ReroadItemList()
+		public void ReloadItemList()
 		{
 			ObservableCollection<SettingData> buf_datalist = new ObservableCollection<SettingData>();
 			int selectedIndex = 0;
