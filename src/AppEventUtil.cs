@@ -27,7 +27,7 @@ namespace CalsaRia
         /// giving a plain text entry unless a caller asks for masked input.
         /// </summary>
         System.Threading.Tasks.Task<EntryAleartResult> Show(string title, string message,
-            string accepte, string calcel, bool isPassword = false);
+            string accept, string cancel, bool isPassword = false);
     }
 
     public interface ILocalize

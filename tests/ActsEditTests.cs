@@ -88,8 +88,8 @@ namespace CalsaRia.Tests
         }
 
         /// <summary>
-        /// Runs commands that reach the FTP server. The host returns once the UI has been quiet for 300 ms even while
-        /// the server call still runs on the thread pool (indicator running); an empty command lets it wait again.
+        /// Runs commands that reach the FTP server. The host waits up to 30 s for a running handler's server call; while
+        /// the indicator still runs, an empty command lets it wait again.
         /// </summary>
         static TestApp Browse(TestApp app, params string[] commands)
         {

@@ -1,4 +1,3 @@
-using CalsaRia;
 using Xunit;
 
 namespace CalsaRia.Tests

@@ -1,5 +1,4 @@
 using System;
-using CalsaRia;
 using DotnetEdsNIFParse;
 using Xunit;
 using static DotnetEdsNIFParse.NIFParseWrap;

@@ -120,7 +120,7 @@ namespace com.canon.eos
                 entry["EOS_DETECT_CAMERA_NAME"] = file.Name ?? "";
                 entry["EOS_DETECT_CAMERA_USB_ID"] = file.UsbId ?? "";
                 entry["EOS_DETECT_CAMERA_PORT_NAME"] = Path.GetFileNameWithoutExtension(path);
-                entry["EOS_DETECT_CAMERA_MODEL_ID"] = (UInt32)file.ModelId;
+                entry["EOS_DETECT_CAMERA_MODEL_ID"] = file.ModelId;
                 list.Add(entry);
             }
             return list;

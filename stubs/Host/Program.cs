@@ -1,7 +1,6 @@
 // Stand-in for the Xamarin.Forms desktop platform (headless text console host): the program that loads App,
 // as a platform head would. Reads commands from stdin, prints the screen after each one.
 using System;
-using System.Text;
 
 namespace CalsaRia.Host
 {
@@ -9,7 +8,6 @@ namespace CalsaRia.Host
     {
         public static int Main()
         {
-            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             // The screen goes to stdout; the app's own log lines (Console.WriteLine) go to stderr.
             var screen = Console.Out;
             Console.SetOut(Console.Error);

@@ -89,18 +89,18 @@ namespace CalsaRia.Host
     /// <summary>A prompt dialog on the console, answered by "answer &lt;button&gt; &lt;text&gt;".</summary>
     public sealed class HostEntryAlertService : IEntryAlertService
     {
-        public Task<EntryAleartResult> Show(string title, string message, string accepte, string calcel, bool isPassword = false)
+        public Task<EntryAleartResult> Show(string title, string message, string accept, string cancel, bool isPassword = false)
         {
             var done = new TaskCompletionSource<EntryAleartResult>();
             var host = ConsoleHost.Current;
             if (host == null)
             {
-                done.SetResult(new EntryAleartResult { PressedButtonTitle = calcel, Text = "" });
+                done.SetResult(new EntryAleartResult { PressedButtonTitle = cancel, Text = "" });
                 return done.Task;
             }
             host.OpenDialog(new Dialog
             {
-                Kind = "prompt", Title = title, Message = message, Buttons = Dialog.List(new[] { accepte, calcel }),
+                Kind = "prompt", Title = title, Message = message, Buttons = Dialog.List(new[] { accept, cancel }),
                 TakesText = true, IsPassword = isPassword,
                 Resolve = (button, text) => done.TrySetResult(new EntryAleartResult { PressedButtonTitle = button, Text = text }),
             });
