@@ -325,7 +325,7 @@ namespace CalsaRia
                     }
 
                     // FTPS values only for FTPS2, matching the label rule in DescriptionTag.
-                    if ((NIFParseWrap.NETWORK_FTPS_MODE_N)this.Ftpm == NIFParseWrap.NETWORK_FTPS_MODE_N.FTPS2)
+                    if (this.Ftpm == NIFParseWrap.NETWORK_FTPS_MODE_N.FTPS2)
                     {
                         FsfsBox WkFsfsBox = (FsfsBox)GetDeserializedData(NIFParseWrap.ContainerID.FSST, typeof(FsfsBox));
                         if (WkFsfsBox != null)
@@ -333,7 +333,7 @@ namespace CalsaRia
                             data.Append(WkFsfsBox.DescriptionData);
                         }
                     }
-                    if ((NIFParseWrap.NETWORK_FTPS_MODE_N)this.Ftpm == NIFParseWrap.NETWORK_FTPS_MODE_N.SFTP_Only)
+                    if (this.Ftpm == NIFParseWrap.NETWORK_FTPS_MODE_N.SFTP_Only)
                     {
                         SffsBox WkSffsBox = (SffsBox)GetDeserializedData(NIFParseWrap.ContainerID.SFST, typeof(SffsBox));
                         if (WkSffsBox != null)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using DotnetEdsNIFParse;
 using static DotnetEdsNIFParse.NIFParseWrap;
 using static CalsaRia.Properties.Resources;
 
@@ -110,7 +109,7 @@ namespace CalsaRia
             {
                 StringBuilder SB = new StringBuilder();
                 List<string> DataList = new List<string>();
-                DataList.Add(FtpsTrust.FtpsModeString(Fsts));
+                DataList.Add(FtpsTrust.FtpsTrustString(Fsts));
                 SB.Append(CommonDescriptionUtil.ConvertDataString(DataList));
 
                 return SB.ToString();

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using DotnetEdsNIFParse;
 using static DotnetEdsNIFParse.NIFParseWrap;
 using static CalsaRia.Properties.Resources;
 
@@ -160,7 +159,7 @@ namespace CalsaRia
                     }
                     else 
                     {
-                        SetNewData(ContainerID.NETWORK_FTP_SERVER_PORT, UInt32.Parse("0"));
+                        SetNewData(ContainerID.NETWORK_FTP_SERVER_PORT, 0u);
                     }
                 }
                 catch (Exception ex)
@@ -184,7 +183,7 @@ namespace CalsaRia
         /// </summary>
         public string Fpsn
         {
-            get { return (GetStringData(ContainerID.NETWORK_FTP_PROXY_SERVER_NAME)); }
+            get { return GetStringData(ContainerID.NETWORK_FTP_PROXY_SERVER_NAME); }
             set { SetNewData(ContainerID.NETWORK_FTP_PROXY_SERVER_NAME, value); }
         }
 
@@ -206,7 +205,7 @@ namespace CalsaRia
                     }
                     else
                     {
-                        SetNewData(ContainerID.NETWORK_FTP_PROXY_SERVER_PORT, UInt32.Parse("0"));
+                        SetNewData(ContainerID.NETWORK_FTP_PROXY_SERVER_PORT, 0u);
                     }
                 }
                 catch (Exception ex)

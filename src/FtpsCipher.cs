@@ -14,7 +14,7 @@ namespace CalsaRia
 
 		public String Name 
 		{
-			get { return FtpsModeString(Value); }
+			get { return FtpsCipherString(Value); }
 		}
 
 		// モード
@@ -24,7 +24,7 @@ namespace CalsaRia
 		/// Returns the cipher present or absent label; any other value gives "unknown:" plus its
 		/// name.
 		/// </summary>
-		public static String FtpsModeString(NETWORK_FTPS_DATA_N inValue){
+		public static String FtpsCipherString(NETWORK_FTPS_DATA_N inValue){
 			String ret = null;
 
 			switch (inValue) {

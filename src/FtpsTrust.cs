@@ -14,7 +14,7 @@ namespace CalsaRia
 
 		public String Name 
 		{
-			get { return FtpsModeString(Value); }
+			get { return FtpsTrustString(Value); }
 		}
 
 		// モード
@@ -24,7 +24,7 @@ namespace CalsaRia
 		/// Returns the trust or not-trust label for a server; any other value gives "unknown:" plus
 		/// its name.
 		/// </summary>
-		public static String FtpsModeString(NETWORK_FTPS_TRUST_N inValue){
+		public static String FtpsTrustString(NETWORK_FTPS_TRUST_N inValue){
 			String ret = null;
 
 			switch (inValue) {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using DotnetEdsNIFParse;
 using static DotnetEdsNIFParse.NIFParseWrap;
@@ -57,12 +56,12 @@ namespace CalsaRia
         {
             get
             {
-                return (byte[])GetBytesData(ContainerID.CID_IPV4_IPAD);
+                return GetBytesData(ContainerID.CID_IPV4_IPAD);
             }
 
             set
             {
-                SetNewData(ContainerID.CID_IPV4_IPAD, (byte[])value);
+                SetNewData(ContainerID.CID_IPV4_IPAD, value);
             }
         }
 
@@ -71,12 +70,12 @@ namespace CalsaRia
         {
             get
             {
-                return (byte[])GetBytesData(ContainerID.CID_IPV4_SBNM);
+                return GetBytesData(ContainerID.CID_IPV4_SBNM);
             }
 
             set
             {
-                SetNewData(ContainerID.CID_IPV4_SBNM, (byte[])value);
+                SetNewData(ContainerID.CID_IPV4_SBNM, value);
             }
         }
 
@@ -85,24 +84,24 @@ namespace CalsaRia
         {
             get
             {
-                return (byte[])GetBytesData(ContainerID.CID_IPV4_GWAD);
+                return GetBytesData(ContainerID.CID_IPV4_GWAD);
             }
 
             set
             {
-                SetNewData(ContainerID.CID_IPV4_GWAD, (byte[])value);
+                SetNewData(ContainerID.CID_IPV4_GWAD, value);
             }
         }
 
         public byte[] Pdns {
             get
             {
-                return (byte[])GetBytesData(ContainerID.CID_IPV4_PDNS);
+                return GetBytesData(ContainerID.CID_IPV4_PDNS);
             }
 
             set
             {
-                SetNewData(ContainerID.CID_IPV4_PDNS, (byte[])value);
+                SetNewData(ContainerID.CID_IPV4_PDNS, value);
             }
         }
 

@@ -142,64 +142,64 @@ namespace CalsaRia
         {
             get
             {
-                var wkStr = new System.Text.StringBuilder();
+                var sb = new System.Text.StringBuilder();
                 var tag = "IPv6手動設定有効/無効";
-                wkStr.Append(tag);
+                sb.Append(tag);
                 // Padding counts UTF-16 characters, not display width, so full-width Japanese
                 // labels come out visually wider. A label of 50 or more characters gets no
                 // padding.
-                for (int i = tag.Length; i < 50; i++) { wkStr.Append(" "); }
-                wkStr.Append(": ");
+                for (int i = tag.Length; i < 50; i++) { sb.Append(" "); }
+                sb.Append(": ");
                 // Address, prefix and gateway are printed only for manual setup. In automatic mode
                 // they stay stored but hidden.
                 if (Ivms == true)
                 {
-                    wkStr.AppendLine("手動設定");
+                    sb.AppendLine("手動設定");
                 }
                 else
                 {
-                    wkStr.AppendLine("自動取得");
+                    sb.AppendLine("自動取得");
                 }
                 if (Ivms == true)
                 {
                     //[IPv6アドレス]
                     tag = "IPv6アドレス";
-                    wkStr.Append(tag);
-                    for (int i = tag.Length; i < 50; i++) { wkStr.Append(" "); }
-                    wkStr.Append(": ");
-                    wkStr.AppendLine(this.V6ad);
+                    sb.Append(tag);
+                    for (int i = tag.Length; i < 50; i++) { sb.Append(" "); }
+                    sb.Append(": ");
+                    sb.AppendLine(this.V6ad);
                     //[IPアドレスプレフィックス]
-                    var wkV6pf = GetUInt32Data(NIFParseWrap.ContainerID.V6pf);
+                    var prefixLength = GetUInt32Data(NIFParseWrap.ContainerID.V6pf);
                     tag = "IPアドレスプレフィックス";
-                    wkStr.Append(tag);
-                    for (int i = tag.Length; i < 50; i++) { wkStr.Append(" "); }
-                    wkStr.Append(": ");
-                    wkStr.AppendLine(wkV6pf.ToString());
+                    sb.Append(tag);
+                    for (int i = tag.Length; i < 50; i++) { sb.Append(" "); }
+                    sb.Append(": ");
+                    sb.AppendLine(prefixLength.ToString());
                     //[IPv6ゲートウェイアドレス]
                     tag = "IPv6ゲートウェイアドレス";
-                    wkStr.Append(tag);
-                    for (int i = tag.Length; i < 50; i++) { wkStr.Append(" "); }
-                    wkStr.Append(": ");
-                    wkStr.AppendLine(this.V6gw);
+                    sb.Append(tag);
+                    for (int i = tag.Length; i < 50; i++) { sb.Append(" "); }
+                    sb.Append(": ");
+                    sb.AppendLine(this.V6gw);
                 }
                 //[Pv6 DNS設定]
-                var dnsp = (NIFParseWrap.NETWORK_DNS_SETTING_N)GetUInt32Data(NIFParseWrap.ContainerID.NDSS);
+                var dnsSetting = (NIFParseWrap.NETWORK_DNS_SETTING_N)GetUInt32Data(NIFParseWrap.ContainerID.NDSS);
                 tag = "Pv6 DNS設定";
-                wkStr.Append(tag);
-                for (int i = tag.Length; i < 50; i++) { wkStr.Append(" "); }
-                wkStr.Append(": ");
-                wkStr.AppendLine(NetworkDnsSetting.ModeString(dnsp));
+                sb.Append(tag);
+                for (int i = tag.Length; i < 50; i++) { sb.Append(" "); }
+                sb.Append(": ");
+                sb.AppendLine(NetworkDnsSetting.ModeString(dnsSetting));
                 // The primary DNS address is shown only when DNS is set by order (NSETING_ORDER).
-                if (dnsp == NIFParseWrap.NETWORK_DNS_SETTING_N.NSETING_ORDER)
+                if (dnsSetting == NIFParseWrap.NETWORK_DNS_SETTING_N.NSETING_ORDER)
                 {
                     //[IPv6プライマリDNSサーバアドレス]
                     tag = "IPv6プライマリDNSサーバアドレス";
-                    wkStr.Append(tag);
-                    for (int i = tag.Length; i < 50; i++) { wkStr.Append(" "); }
-                    wkStr.Append(": ");
-                    wkStr.AppendLine(V6pd);
+                    sb.Append(tag);
+                    for (int i = tag.Length; i < 50; i++) { sb.Append(" "); }
+                    sb.Append(": ");
+                    sb.AppendLine(V6pd);
                 }
-                return wkStr.ToString();
+                return sb.ToString();
             }
         }
 
@@ -265,19 +265,17 @@ namespace CalsaRia
                 }
 
                 // IPv6 DNS設定
-                System.Text.StringBuilder wkStr = new System.Text.StringBuilder();
-                wkStr.Append(NetworkDnsSetting.ModeString(_6dss));
+                System.Text.StringBuilder dns = new System.Text.StringBuilder();
+                dns.Append(NetworkDnsSetting.ModeString(_6dss));
                 // In ORDER mode the DNS entry becomes "mode(address)", for example
                 // "Manual(2001:db8::1)".
                 if (_6dss == NIFParseWrap.NETWORK_DNS_SETTING_N.NSETING_ORDER)
                 {
-                    {
-                        wkStr.Append("(");
-                        wkStr.Append(V6pd);
-                        wkStr.Append(")");
-                    }
+                    dns.Append("(");
+                    dns.Append(V6pd);
+                    dns.Append(")");
                 }
-                list.Add(wkStr.ToString());
+                list.Add(dns.ToString());
                 data.Append(CommonDescriptionUtil.ConvertDataString(list));
 
                 return data.ToString();

@@ -1,6 +1,5 @@
 using System;
 using static DotnetEdsNIFParse.NIFParseWrap;
-using static CalsaRia.Properties.Resources;
 
 namespace CalsaRia
 {

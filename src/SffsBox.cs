@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using DotnetEdsNIFParse;
 using static DotnetEdsNIFParse.NIFParseWrap;
 using static CalsaRia.Properties.Resources;
 

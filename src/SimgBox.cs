@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using DotnetEdsNIFParse;
 using static DotnetEdsNIFParse.NIFParseWrap;
-using static CalsaRia.Properties.Resources;
 
 namespace CalsaRia
 {
@@ -69,7 +67,7 @@ namespace CalsaRia
                     SetNewData(ContainerID.NETWORK_SHOWIMAGE_RECINDAYS, UInt32.Parse(value)); }
                 catch (Exception ex) {
                     Console.WriteLine("Error: exception \n" + ex.Message);
-                    SetNewData(ContainerID.NETWORK_SHOWIMAGE_RECINDAYS, UInt32.Parse("0")); }
+                    SetNewData(ContainerID.NETWORK_SHOWIMAGE_RECINDAYS, 0u); }
             }
         }
 
@@ -88,7 +86,7 @@ namespace CalsaRia
                     SetNewData(ContainerID.NETWORK_SHOWIMAGE_HORVIMAGE, UInt32.Parse(value)); }
                 catch (Exception ex) {
                     Console.WriteLine("Error: exception \n" + ex.Message);
-                    SetNewData(ContainerID.NETWORK_SHOWIMAGE_HORVIMAGE, UInt32.Parse("0")); }
+                    SetNewData(ContainerID.NETWORK_SHOWIMAGE_HORVIMAGE, 0u); }
             }
         }
 
@@ -101,7 +99,7 @@ namespace CalsaRia
                     SetNewData(ContainerID.NETWORK_SHOWIMAGE_HORVIMGMOV, UInt32.Parse(value)); }
                 catch (Exception ex) {
                     Console.WriteLine("Error: exception \n" + ex.Message);
-                    SetNewData(ContainerID.NETWORK_SHOWIMAGE_HORVIMGMOV, UInt32.Parse("0")); }
+                    SetNewData(ContainerID.NETWORK_SHOWIMAGE_HORVIMGMOV, 0u); }
             }
         }
         #endregion

@@ -146,13 +146,13 @@ namespace CalsaRia
             {
                 // The key is never shown. A fixed run of asterisks hides its length, and an empty
                 // string means no key is set.
-                var tmpText = "***********";
+                var maskedKey = "***********";
                 if (Ekey == null || Ekey == "")
                 {
-                    tmpText = "";
+                    maskedKey = "";
                 }
                 // 暗号化キー
-                list.Add(tmpText);
+                list.Add(maskedKey);
             }
             data.Append(CommonDescriptionUtil.ConvertDataString(list));
 

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
-using DotnetEdsNIFParse;
 using static DotnetEdsNIFParse.NIFParseWrap;
 
 namespace CalsaRia
@@ -33,8 +31,7 @@ namespace CalsaRia
             Wnau = NETWORK_AUTHENTICATION_N.NETWORK_AUTHENTICATION_WPA2AUTO;
 
             // WnabBoxセット
-            WnabBox wnabBox = new WnabBox();
-            SetNewData(ContainerID.CID_WNAB, wnabBox);
+            SetNewData(ContainerID.CID_WNAB, new WnabBox());
         }
 
         public WsetBox(WsetBox source)
@@ -47,8 +44,7 @@ namespace CalsaRia
             Wnau = source.Wnau;
 
             // WnabBoxセット
-            WnabBox wnabBox = new WnabBox(source.Wnab);
-            SetNewData(ContainerID.CID_WNAB, wnabBox);
+            SetNewData(ContainerID.CID_WNAB, new WnabBox(source.Wnab));
         }
 
         /** Ctyp: UI->入力IDなし */
