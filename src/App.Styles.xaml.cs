@@ -1,6 +1,4 @@
-using System.Xml.Serialization;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using CalsaRia.Properties;
 
 namespace CalsaRia

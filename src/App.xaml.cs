@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using System.IO;
 using System.Security.Cryptography;
 using System.Globalization;
-using CalsaRia.Properties;
 using CalsaRia.Top;
 using DotnetEdsNIFParse;
 

@@ -76,20 +76,20 @@ namespace CalsaRia
             try
             {
                 // 入力文字列を.で分離して結果を格納するList<IPv4文字列のグループ化したもの>を作成する
-                List<int> ipv4GroupStrList = new List<int>();
+                List<int> ipv4GroupValues = new List<int>();
 
                 // 入力文字列を分割、リストの要素ごとにByteの最小・最大値チェック、オーバーしたらnullを返す。
                 string[] ipv4GroupsStr = inStr.Split('.');
                 // Fewer than four groups throws and ends in the catch returning null; groups after
                 // the fourth are ignored.
-                ipv4GroupStrList.Add(int.Parse(ipv4GroupsStr[0]));
-                ipv4GroupStrList.Add(int.Parse(ipv4GroupsStr[1]));
-                ipv4GroupStrList.Add(int.Parse(ipv4GroupsStr[2]));
-                ipv4GroupStrList.Add(int.Parse(ipv4GroupsStr[3]));
+                ipv4GroupValues.Add(int.Parse(ipv4GroupsStr[0]));
+                ipv4GroupValues.Add(int.Parse(ipv4GroupsStr[1]));
+                ipv4GroupValues.Add(int.Parse(ipv4GroupsStr[2]));
+                ipv4GroupValues.Add(int.Parse(ipv4GroupsStr[3]));
 
                 // int.Parse accepts values such as 300 or -1, so the range is checked here before
                 // byte.Parse would throw.
-                foreach (int i in ipv4GroupStrList)
+                foreach (int i in ipv4GroupValues)
                 {
                     if (i < Byte.MinValue || i > Byte.MaxValue)
                     {

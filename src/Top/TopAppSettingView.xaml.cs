@@ -1,7 +1,5 @@
-using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CalsaRia.Properties;
 
 namespace CalsaRia.Top
 {

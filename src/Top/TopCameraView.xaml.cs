@@ -84,7 +84,7 @@ namespace CalsaRia.Top
             }
         }
         //カメラの設定削除
-        private async void OnChangeSetNumToCamera(object sender, EventArgs e)
+        private async void OnDeleteFromCamera(object sender, EventArgs e)
         {
             if (cameraViewModel.ConnectCamera() == true)
             {
@@ -92,7 +92,6 @@ namespace CalsaRia.Top
                 List<BelrenoCameraData> belrenoDatas = cameraViewModel.GetBelrenoDataList();
                 if (belrenoDatas != null && belrenoDatas.Count > 0)
                 {
-                    // Despite the handler name, this opens the setting page in Delete mode.
                     var cameraBelrenoDatasViewModel = new CameraBelrenoDatasViewModel(selectSetNum, belrenoDatas, CameraBelrenoDatasViewModel.BelrenoDataActionType.Delete);
                     PageManager.Instance.NextPage = PageManager.PAGE_TYPE.PAGE_CAMWFT;
                     PageManager.Instance.ParentPage = PageManager.PAGE_TYPE.PAGE_TOP;
@@ -120,14 +119,12 @@ namespace CalsaRia.Top
                 // success.
                 if (camera != null)
                 {
-                    EOSError err;
                     // The callback may run after this handler has returned, so the page push
                     // happens only inside it and only when ErrorID is 0. Any other error code
                     // leaves the screen unchanged with no alert.
                     camera.requestMacAddress(1, true, errorcode =>
                     { //コールバック
-                        err = errorcode;
-                        if (err.ErrorID == 0)
+                        if (errorcode.ErrorID == 0)
                         { //mac取得成功
 
                             // Mac アドレス(Mac Adress)

@@ -37,11 +37,6 @@ namespace CalsaRia.Top
 		private DetectCamera _SelectedCamera;
 
 		/// <summary>
-		/// カメラが選択されているか否かのフラグ
-		/// </summary>
-		private bool _isSelectCameraItem;
-
-		/// <summary>
 		/// カメラボタンの状態更新を通知するハンドラー
 		/// </summary>
 		public delegate void UpdateCameraButtonHandler();
@@ -109,8 +104,7 @@ namespace CalsaRia.Top
 			get
 			{
 				// A selected camera whose Name is an empty string counts as not selected.
-				_isSelectCameraItem = (_SelectedCamera != null) && (_SelectedCamera.Name != "");
-				return _isSelectCameraItem;
+				return (_SelectedCamera != null) && (_SelectedCamera.Name != "");
 			}
 		}
 
@@ -255,14 +249,14 @@ namespace CalsaRia.Top
 		public int GetCurrentSelectSetNumber()
 		{
 			// -1 is returned when no camera is connected.
-			int srtCurrentSelectSet = -1;
+			int currentSetNumber = -1;
 			EOSCamera camera = EOSCore.getInstance().getConnectedCamera();
 			if (camera != null)
 			{
 				EdsNetworkSetInfoArray networkSetInfoArray = (EdsNetworkSetInfoArray)(camera.getBelrenoNetworkSetInfo().Data);
-				srtCurrentSelectSet = (int)(networkSetInfoArray.currentNum);
+				currentSetNumber = (int)(networkSetInfoArray.currentNum);
 			}
-			return srtCurrentSelectSet;
+			return currentSetNumber;
 		}
 		#endregion
 
@@ -407,7 +401,7 @@ namespace CalsaRia.Top
 						isAlreadyDetected = true;
 						// The selection moves to the fresh instance for the same camera, so a
 						// refresh does not drop the current choice.
-						if ((object)cur_detec_camera == (object)_SelectedCamera) {
+						if (cur_detec_camera == _SelectedCamera) {
 							tmpSelectedCamera = newDetectedCamera;
 						}
 						break;

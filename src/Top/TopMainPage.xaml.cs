@@ -1,6 +1,4 @@
-using System;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using CalsaRia.Properties;
 using System.Diagnostics;
 

@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using System.Net.NetworkInformation;
 using Xamarin.Forms.Xaml;
 
 namespace CalsaRia.Top
@@ -19,7 +18,7 @@ namespace CalsaRia.Top
             InitializeComponent();
 
             this.BindingContext = vm;
-            ShowBuildNumberIfDebug();
+            ShowBuildNumber();
         }
 
         protected override void OnParentSet()
@@ -27,7 +26,7 @@ namespace CalsaRia.Top
             base.OnParentSet();
         }
 
-        private void ShowBuildNumberIfDebug()
+        private void ShowBuildNumber()
         {
             BuildNumberLabels.IsVisible = true;
         }
