@@ -68,23 +68,23 @@ namespace CalsaRia.ActsEdit
 		/// </summary>
 		private async void OnSaveButtonClicked(object sender, EventArgs e)
 		{
-			bool eb = false;
+			bool isValid;
 			//チェック
-			eb = vm.CheckData();
+			isValid = vm.CheckData();
 
 			//FTPSの場合は、追加でチェック
-			if (eb == true && (vm.SelectedMode.Value == DotnetEdsNIFParse.NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.NETWORK_COMMUNICATION_MODE_REMOTE_FTPS))
+			if (isValid == true && (vm.SelectedMode.Value == DotnetEdsNIFParse.NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.NETWORK_COMMUNICATION_MODE_REMOTE_FTPS))
 			{
 				// Only in FTPS mode is the sub-form's binding context cast to FtpSettingViewModel,
 				// so this check runs only after the main data passes and only when that sub-form
 				// is shown.
 				FTPSetting.FtpSettingViewModel fvm = (FTPSetting.FtpSettingViewModel)SelectedModeView.Content.BindingContext;
-				eb = fvm.CheckData();
+				isValid = fvm.CheckData();
 			}
 
 			// Nothing is saved and the page stays open unless every check passes; a failure only
 			// shows the alert.
-			if (eb == true)
+			if (isValid == true)
 			{
 				//保存
 				vm.Save();

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CalsaRia.ActsEdit;
 using AppResources = CalsaRia.Properties.Resources;
 
 namespace CalsaRia.FTPSetting

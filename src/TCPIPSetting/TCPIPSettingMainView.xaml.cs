@@ -1,7 +1,5 @@
 using System;
-using System.Resources;
 
-using CalsaRia.Properties;
 
 using Xamarin.Forms;
 

@@ -149,26 +149,24 @@ namespace CalsaRia.WirelessLANSetting
 
         async void OnSearchSSID(Object sender, EventArgs e)
         {
-            Page displayPage = Application.Current.MainPage;
-
             IWifiFunctions wifiFunction = DependencyService.Get<IWifiFunctions>();
             List<string> ssids = wifiFunction.GetSSIDs();
 
-            string desision = await CommonMessageUtil.DisplayActionSheetDialog(Properties.Resources.WirelessLANSetting_Msg_NearSSID, Properties.Resources.COMMON_Button_SearchRetry, Properties.Resources.COMMON_Button_Close, ssids.ToArray());
+            string decision = await CommonMessageUtil.DisplayActionSheetDialog(Properties.Resources.WirelessLANSetting_Msg_NearSSID, Properties.Resources.COMMON_Button_SearchRetry, Properties.Resources.COMMON_Button_Close, ssids.ToArray());
             // Choosing retry searches again recursively; every retry opens a new action sheet, so
             // there is no upper limit other than the user pressing close.
-            if (desision.Equals(Properties.Resources.COMMON_Button_SearchRetry))
+            if (decision.Equals(Properties.Resources.COMMON_Button_SearchRetry))
             {
                 // Short pause so the previous action sheet is closed before the next one is
                 // opened.
                 await Task.Delay(50);
                 OnSearchSSID(sender, e);
             }
-            else if (!(desision.Equals(Properties.Resources.COMMON_Button_Close)))
+            else if (!(decision.Equals(Properties.Resources.COMMON_Button_Close)))
             {
                 // Anything other than retry or close is one of the listed SSIDs and is copied into
                 // the bound entry.
-                wirelessLanSettingViewModel.InputSSIDText = desision;
+                wirelessLanSettingViewModel.InputSSIDText = decision;
             }
         }
 
