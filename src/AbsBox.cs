@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DotnetEdsNIFParse;
 using static DotnetEdsNIFParse.NIFParseWrap;
-using CalsaRia;
 
 namespace CalsaRia
 {
@@ -109,11 +108,11 @@ namespace CalsaRia
 		/// </summary>
 		public byte[] EncodeHeader()
 		{
-			var first1 = BitConverter.GetBytes(size);
-			var first2 = System.Text.Encoding.ASCII.GetBytes(type);
-			var first = first1.Concat(first2);
-			first2 = new byte[8 - first2.Length];
-			return first.Concat(first2).ToArray();
+			var sizeBytes = BitConverter.GetBytes(size);
+			var typeBytes = System.Text.Encoding.ASCII.GetBytes(type);
+			var header = sizeBytes.Concat(typeBytes);
+			typeBytes = new byte[8 - typeBytes.Length];
+			return header.Concat(typeBytes).ToArray();
 		}
 
 
@@ -126,12 +125,12 @@ namespace CalsaRia
 			size = BitConverter.ToInt32(inRawdata, inOffset);
 			inOffset += 4;
 
-			var num = Array.IndexOf(inRawdata, (byte)0, inOffset, 8);
-			if (num == -1)
+			var typeEnd = Array.IndexOf(inRawdata, (byte)0, inOffset, 8);
+			if (typeEnd == -1)
 			{
-				num = inOffset + 8;
+				typeEnd = inOffset + 8;
 			}
-			type = System.Text.Encoding.ASCII.GetString(inRawdata, inOffset, num - inOffset);
+			type = System.Text.Encoding.ASCII.GetString(inRawdata, inOffset, typeEnd - inOffset);
 			inOffset += 8;
 			return inOffset;
 		}
@@ -203,7 +202,7 @@ namespace CalsaRia
 							{
 								case EdsDataType.BOOL:
 									result = NIFParseUtil.SetBoolData(inRef, item.id, (bool)this.deserializeDatas[item.id]);
-									Console.WriteLine(result + ":SetBoolData:" + item.id + ":" + ((bool)this.deserializeDatas[item.id]).ToString());
+									Console.WriteLine(result + ":SetBoolData:" + item.id + ":" + this.deserializeDatas[item.id]);
 									break;
 								case EdsDataType.UINT_32:
 									{
@@ -229,20 +228,20 @@ namespace CalsaRia
 									}
 								case EdsDataType.UINT_64:
 									result = NIFParseUtil.SetUInt64Data(inRef, item.id, (ulong)this.deserializeDatas[item.id]);
-									Console.WriteLine(result + ":SetUInt64Data:" + item.id + ":" + (ulong)this.deserializeDatas[item.id]);
+									Console.WriteLine(result + ":SetUInt64Data:" + item.id + ":" + this.deserializeDatas[item.id]);
 									break;
 								case EdsDataType.BYTE_ARRAY:
 									result = NIFParseUtil.SetByteData(inRef, item.id, (byte[])this.deserializeDatas[item.id]);
-									Console.WriteLine(result + ":SetByteData:" + item.id + ":" + (byte[])this.deserializeDatas[item.id]);
+									Console.WriteLine(result + ":SetByteData:" + item.id + ":" + this.deserializeDatas[item.id]);
 									break;
 								case EdsDataType.STRING:
 									result = NIFParseUtil.SetStringData(inRef, item.id, (string)this.deserializeDatas[item.id]);
-									Console.WriteLine(result + ":SetStringData:" + item.id + ":" + (string)this.deserializeDatas[item.id]);
+									Console.WriteLine(result + ":SetStringData:" + item.id + ":" + this.deserializeDatas[item.id]);
 									break;
 								case EdsDataType.CONTAINER:
 									{
-										var sid = ContainerID.NONE;
-										var flg = false;
+										var subId = ContainerID.NONE;
+										var skipContainer = false;
 										// Inside an ActsBox, BROWSER is written under its
 										// sub-container id. In BROWSER_REMOTE mode no container is
 										// created and the step counts as success.
@@ -250,17 +249,17 @@ namespace CalsaRia
 										{
 											if (this is ActsBox actsbox)
 											{
-												sid = actsbox.SubContainerId;
+												subId = actsbox.SubContainerId;
 												if (actsbox.Mode == NETWORK_COMMUNICATION_MODE_N.BROWSER_REMOTE)
 												{
-													flg = true;
+													skipContainer = true;
 												}
 											}
 										}
-										if (!flg)
+										if (!skipContainer)
 										{
-											result = SetMainContainer(inRef, item.id, (AbsBox)this.deserializeDatas[item.id], sid);
-											Console.WriteLine(result + ":SetMainContainer:" + sid + ":" + ((AbsBox)this.deserializeDatas[item.id]).GetType());
+											result = SetMainContainer(inRef, item.id, (AbsBox)this.deserializeDatas[item.id], subId);
+											Console.WriteLine(result + ":SetMainContainer:" + subId + ":" + this.deserializeDatas[item.id].GetType());
 										}
 										else
 										{
@@ -653,14 +652,14 @@ namespace CalsaRia
 			IntPtr receiveRef = IntPtr.Zero;
 			for (i = 0; i < inNums; i++)
 			{
-				var temp = new T();
+				var box = new T();
 				result = NIFParseWrap.EdsCfpGetContainerAtIndex(inRef, inId, i, ref receiveRef);
 				if (result == ErrorCode.NONE)
 				{
-					result = temp.Deserialize(receiveRef);
+					result = box.Deserialize(receiveRef);
 					if (result == ErrorCode.NONE)
 					{
-						_List.Add(temp);
+						_List.Add(box);
 					}
 				}
 				if (result != ErrorCode.NONE)
@@ -719,8 +718,7 @@ namespace CalsaRia
 		}
 		protected string GetStringData(ContainerID inId, int inMaxLength)
 		{
-			string _Data = null;
-			_Data = (string)GetDeserializedData(inId, typeof(string));
+			string _Data = (string)GetDeserializedData(inId, typeof(string));
 			if (_Data != null && _Data.Length > inMaxLength)
 			{
 				_Data = null;
@@ -733,10 +731,10 @@ namespace CalsaRia
 		protected uint GetUInt32Data(ContainerID inId)
 		{
 			uint _Data = 0;
-			var temp = GetDeserializedData(inId, typeof(UInt32));
-			if (temp != null)
+			var stored = GetDeserializedData(inId, typeof(UInt32));
+			if (stored != null)
 			{
-				_Data = (uint)temp;
+				_Data = (uint)stored;
 			}
 			return _Data;
 		}
@@ -744,10 +742,10 @@ namespace CalsaRia
 		protected ulong GetUInt64Data(ContainerID inId)
 		{
 			ulong _Data = 0;
-			var temp = GetDeserializedData(inId, typeof(UInt64));
-			if (temp != null)
+			var stored = GetDeserializedData(inId, typeof(UInt64));
+			if (stored != null)
 			{
-				_Data = (ulong)temp;
+				_Data = (ulong)stored;
 			}
 			return _Data;
 		}
@@ -758,10 +756,10 @@ namespace CalsaRia
 		protected bool GetBoolData(ContainerID inId)
 		{
 			bool _Data = false;
-			var temp = GetDeserializedData(inId, typeof(bool));
-			if (temp != null)
+			var stored = GetDeserializedData(inId, typeof(bool));
+			if (stored != null)
 			{
-				_Data = (bool)temp;
+				_Data = (bool)stored;
 			}
 			return _Data;
 		}
@@ -773,13 +771,13 @@ namespace CalsaRia
 		protected string ToString(List<(string, string)> inList)
 		{
 			var message = new System.Text.StringBuilder();
-			foreach (var (one, two) in inList)
+			foreach (var (label, value) in inList)
 			{
-				message.Append(one);
-				if (two != null)
+				message.Append(label);
+				if (value != null)
 				{
 					message.Append(" : ");
-					message.Append(two);
+					message.Append(value);
 				}
 				message.AppendLine();
 			}

@@ -29,10 +29,10 @@ namespace CalsaRia
             Mode = NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.COM_MODE_FTS;
 
             // 各コンテナ配下に各種ブロックを生成
-            ActsModeContainer wkAMC = new ActsModeContainer(Mode);
+            ActsModeContainer modeContainer = new ActsModeContainer(Mode);
             // The same container instance is stored under both ACTEAMC and ACTSAMC_FTPS.
-            SetNewData(NIFParseWrap.ContainerID.ACTEAMC, wkAMC);
-            SetNewData(NIFParseWrap.ContainerID.ACTSAMC_FTPS, wkAMC);
+            SetNewData(NIFParseWrap.ContainerID.ACTEAMC, modeContainer);
+            SetNewData(NIFParseWrap.ContainerID.ACTSAMC_FTPS, modeContainer);
         }
         public ActsBox(ActsBox source)
         {
@@ -45,9 +45,9 @@ namespace CalsaRia
             Mode = source.Mode;
 
             // 配下の設定値もコピー
-            ActsModeContainer wkAMC = new ActsModeContainer(Mode, source.CurrentActsModeContainer);
-            SetNewData(NIFParseWrap.ContainerID.ACTEAMC, wkAMC);
-            SetNewData(NIFParseWrap.ContainerID.ACTSAMC_FTPS, wkAMC);
+            ActsModeContainer modeContainer = new ActsModeContainer(Mode, source.CurrentActsModeContainer);
+            SetNewData(NIFParseWrap.ContainerID.ACTEAMC, modeContainer);
+            SetNewData(NIFParseWrap.ContainerID.ACTSAMC_FTPS, modeContainer);
         }
 
         protected override string boxType
@@ -130,10 +130,10 @@ namespace CalsaRia
                 list.Add(("機能設定名", GetStringData(NIFParseWrap.ContainerID.ANME)));
                 list.Add(("通信モード", NetworkCommunication.ModeString((NIFParseWrap.NETWORK_COMMUNICATION_MODE_N)net_mode)));
 
-                ActsModeContainer wkAMC = CurrentActsModeContainer;
-                if (wkAMC != null)
+                ActsModeContainer modeContainer = CurrentActsModeContainer;
+                if (modeContainer != null)
                 {
-                    list.Add((wkAMC.Description, null));
+                    list.Add((modeContainer.Description, null));
                 }
                
                 return ToString(list);
@@ -150,10 +150,10 @@ namespace CalsaRia
                 list.Add(Properties.Resources.Box_Label_Mode);
                 data.Append(CommonDescriptionUtil.ConvertTagString(list, 1));
 
-                ActsModeContainer wkAMC = CurrentActsModeContainer;
-                if (wkAMC != null)
+                ActsModeContainer modeContainer = CurrentActsModeContainer;
+                if (modeContainer != null)
                 {
-                    data.Append(wkAMC.DescriptionTag);
+                    data.Append(modeContainer.DescriptionTag);
                 }
 
                 return data.ToString();
@@ -170,10 +170,10 @@ namespace CalsaRia
                 list.Add(NetworkCommunication.ModeString(Mode));
                 data.Append(CommonDescriptionUtil.ConvertDataString(list));
 
-                ActsModeContainer wkAMC = CurrentActsModeContainer;
-                if (wkAMC != null)
+                ActsModeContainer modeContainer = CurrentActsModeContainer;
+                if (modeContainer != null)
                 {
-                    data.Append(wkAMC.DescriptionData);
+                    data.Append(modeContainer.DescriptionData);
                 }
 
                 return data.ToString();
@@ -200,28 +200,28 @@ namespace CalsaRia
         {
             get
             {
-                NIFParseWrap.ContainerID containerId = NIFParseWrap.ContainerID.UNIXCODE;
+                NIFParseWrap.ContainerID subId = NIFParseWrap.ContainerID.UNIXCODE;
 
                 // 通信モード
                 switch (Mode)
                 {
                     case NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.COM_MODE_FTS:
-                        containerId = NIFParseWrap.ContainerID.ACTSAMC_FTPS;
+                        subId = NIFParseWrap.ContainerID.ACTSAMC_FTPS;
                         break;
                     case NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.BROWSER_REMOTE:
-                        containerId = NIFParseWrap.ContainerID.UNIXCODE;
+                        subId = NIFParseWrap.ContainerID.UNIXCODE;
                         break;
                     case NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.COM_MODE_PCL:
-                        containerId = NIFParseWrap.ContainerID.ACTSAMC_PCL;
+                        subId = NIFParseWrap.ContainerID.ACTSAMC_PCL;
                         break;
                     case NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.COM_MODE_SP:
-                        containerId = NIFParseWrap.ContainerID.ACTSAMC_SPOOL;
+                        subId = NIFParseWrap.ContainerID.ACTSAMC_SPOOL;
                         break;
                     default:
                         break;
                 }
 
-                return containerId;
+                return subId;
             }
         }
 
@@ -232,11 +232,11 @@ namespace CalsaRia
         /// </summary>
         public static bool IsMatchBox(ActsBox box1, ActsBox box2)
         {
-            string wkBox1 = box1.DescriptionData;
-            string wkBox2 = box2.DescriptionData;
+            string data1 = box1.DescriptionData;
+            string data2 = box2.DescriptionData;
 
             bool bRet = false;
-            if (wkBox1 == wkBox2)
+            if (data1 == data2)
             {
                 bRet = true;
             }

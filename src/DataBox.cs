@@ -43,7 +43,7 @@ namespace CalsaRia
         {
             get
             {
-                // Validity follows the stored child entry, deserialized once.
+                // Validity follows the stored child entry.
                 NsetBox nset = Nset;
                 if (nset == null)
                 {
@@ -56,23 +56,22 @@ namespace CalsaRia
         // 取得したNSETの情報を表示するためにDataManagerに入っているNSETを置き換える。
         public void PrepareNsetBox()
         {
-            // Each read deserializes a fresh object, so the instance given to DataManager is
-            // separate from the stored data.
-            NsetBox tempNset = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
-            if (tempNset != null)
+            // The stored NSET itself is handed to DataManager.
+            NsetBox nset = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+            if (nset != null)
             {
-                DataManager.Instance.SavedNset = tempNset;
-                tempNset.PrepareNwstAndActsBox();
+                DataManager.Instance.SavedNset = nset;
+                nset.PrepareNwstAndActsBox();
             }
         }
         public override string Description
         {
             get
             {
-                NsetBox temp = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
-                if (temp != null)
+                NsetBox nset = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+                if (nset != null)
                 {
-                    return temp.Description;
+                    return nset.Description;
                 }
                 return "nset : not found.";
 
@@ -82,10 +81,10 @@ namespace CalsaRia
         {
             get
             {
-                NsetBox temp = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
-                if (temp != null)
+                NsetBox nset = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+                if (nset != null)
                 {
-                    return temp.DescriptionTag;
+                    return nset.DescriptionTag;
                 }
                 return "nset : not found.";
 
@@ -96,10 +95,10 @@ namespace CalsaRia
         {
             get
             {
-                NsetBox temp = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
-                if (temp != null)
+                NsetBox nset = (NsetBox)GetDeserializedData(ContainerID.CTID_WFTUTIL_NSET, typeof(NsetBox));
+                if (nset != null)
                 {
-                    return temp.DescriptionData;
+                    return nset.DescriptionData;
                 }
                 return "nset : not found.";
 

@@ -123,7 +123,7 @@ namespace CalsaRia
         {
             get
             {
-                List<(string postfix, string content)> result = new List<(string postfix, string content)>();
+                List<(string label, string value)> result = new List<(string label, string value)>();
 
                 result.Add(new ValueTuple<string, string>("ファイルバージョン", Fver));
                 result.Add(new ValueTuple<string, string>("難読化有無", Ofcn.ToString()));
@@ -170,8 +170,7 @@ namespace CalsaRia
                 {
                     // Bytes above 0x7F decode as '?' in ASCII, so the text shown may differ from
                     // the stored key.
-                    string temp = Encoding.ASCII.GetString(Ofcy);
-                    datas.Add(temp);
+                    datas.Add(Encoding.ASCII.GetString(Ofcy));
                 }
                 else
                 {

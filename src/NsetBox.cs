@@ -162,13 +162,13 @@ namespace CalsaRia
             List<NwstBox> nwstBoxList = (List<NwstBox>)GetDeserializedData(ContainerID.CTID_WFTUTIL_NWST, typeof(List<NwstBox>));
             if (nwstBoxList != null)
             {
-                foreach (NwstBox temp in nwstBoxList)
+                foreach (NwstBox nwst in nwstBoxList)
                 {
-                    if (CalsaRia.NwstBox.IsMatchBox(temp, box))
+                    if (CalsaRia.NwstBox.IsMatchBox(nwst, box))
                     {
                         // IndexOf uses the list's equality test, so it may return an earlier
                         // position than the match found by IsMatchBox.
-                        result = nwstBoxList.IndexOf(temp);
+                        result = nwstBoxList.IndexOf(nwst);
                         break;
                     }
                 }
@@ -181,13 +181,13 @@ namespace CalsaRia
             List<ActsBox> actsBoxList = (List<ActsBox>)GetDeserializedData(ContainerID.CTID_WFTUTIL_ACTS, typeof(List<ActsBox>));
             if (actsBoxList != null)
             {
-                foreach (ActsBox temp in actsBoxList)
+                foreach (ActsBox acts in actsBoxList)
                 {
-                    if (CalsaRia.ActsBox.IsMatchBox(temp, box))
+                    if (CalsaRia.ActsBox.IsMatchBox(acts, box))
                     {
                         // As above, IndexOf may return an earlier position than the match found by
                         // IsMatchBox.
-                        result = actsBoxList.IndexOf(temp);
+                        result = actsBoxList.IndexOf(acts);
                         break;
                     }
                 }
@@ -249,11 +249,11 @@ namespace CalsaRia
             {
                 if (nwstBoxList.Count > 0)
                 {
-                    foreach (NwstBox tempBox in nwstBoxList)
+                    foreach (NwstBox nwst in nwstBoxList)
                     {
                         // Copies are passed to the store so it never holds objects from this
                         // deserialized list.
-                        DataManager.Instance.NwstBoxDataStore.Select(new NwstBox(tempBox));
+                        DataManager.Instance.NwstBoxDataStore.Select(new NwstBox(nwst));
                     }
                 }
             }
@@ -265,13 +265,13 @@ namespace CalsaRia
                 {
                     if (current.Count > 0)
                     {
-                        foreach (ActsBox tempBox in current)
+                        foreach (ActsBox acts in current)
                         {
                             // Only BELRENO-mode function entries go to the store; entries in other
                             // modes are skipped.
-                            if (tempBox.Mode == NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.NP_NETWORK_COMMUNICATION_MODE_BELRENO)
+                            if (acts.Mode == NIFParseWrap.NETWORK_COMMUNICATION_MODE_N.NP_NETWORK_COMMUNICATION_MODE_BELRENO)
                             {
-                                DataManager.Instance.ActsBoxDataStore.Select(new ActsBox(tempBox));
+                                DataManager.Instance.ActsBoxDataStore.Select(new ActsBox(acts));
                             }
                         }
                     }
@@ -357,8 +357,7 @@ namespace CalsaRia
         /// </summary>
         public void SetActs(ActsBox inBox, int inIndex)
         {
-            // The store's list is read and the result thrown away; the property getter runs for
-            // its effects alone.
+            // The store's list is read and the result thrown away.
             _ = DataManager.Instance.SettingDataStore.DataList;
 
             bool isUpdate = false;
@@ -424,7 +423,7 @@ namespace CalsaRia
         {
             get
             {
-                List<(string postfix, string content)> result = new List<(string postfix, string content)>();
+                List<(string label, string value)> result = new List<(string label, string value)>();
 
                 result.Add(new ValueTuple<string, string>("SET名", Snme));
                 result.Add(new ValueTuple<string, string>("SETで使用する通信IF", Smtd.ToString()));
@@ -432,13 +431,13 @@ namespace CalsaRia
                 List<NwstBox> nwstBoxList = (List<NwstBox>)GetDeserializedData(ContainerID.CTID_WFTUTIL_NWST, typeof(List<NwstBox>));
                 if (nwstBoxList != null)
                 {
-                    foreach (NwstBox temp in nwstBoxList)
+                    foreach (NwstBox nwst in nwstBoxList)
                     {
-                        if (temp != null)
+                        if (nwst != null)
                         {
                             result.Add(new ValueTuple<string, string>("----------", null));
                             result.Add(new ValueTuple<string, string>("通信設定", null));
-                            result.Add(new ValueTuple<string, string>(temp.Description, null));
+                            result.Add(new ValueTuple<string, string>(nwst.Description, null));
                             result.Add(new ValueTuple<string, string>("----------", null));
                         }
                     }
@@ -447,13 +446,13 @@ namespace CalsaRia
                 List<ActsBox> actsBoxList = (List<ActsBox>)GetDeserializedData(ContainerID.CTID_WFTUTIL_ACTS, typeof(List<ActsBox>));
                 if (actsBoxList != null)
                 {
-                    foreach (ActsBox temp in actsBoxList)
+                    foreach (ActsBox acts in actsBoxList)
                     {
-                        if (temp != null)
+                        if (acts != null)
                         {
                             result.Add(new ValueTuple<string, string>("----------", null));
                             result.Add(new ValueTuple<string, string>("機能設定", null));
-                            result.Add(new ValueTuple<string, string>(temp.Description, null));
+                            result.Add(new ValueTuple<string, string>(acts.Description, null));
                             result.Add(new ValueTuple<string, string>("----------", null));
 
                         }
@@ -480,9 +479,9 @@ namespace CalsaRia
                 if (nwstBoxList != null)
                 {
                     int i = 1;
-                    foreach (NwstBox temp in nwstBoxList)
+                    foreach (NwstBox nwst in nwstBoxList)
                     {
-                        if (temp != null)
+                        if (nwst != null)
                         {
                             //タイトル
                             //項目名
@@ -501,7 +500,7 @@ namespace CalsaRia
                             // skipping as DescriptionData so the tag and data columns line up.
                             sb.AppendLine(CommonDescriptionUtil.ConvertSectionString(nwstTag, true));
                             //諸情報
-                            sb.Append(temp.DescriptionTag);
+                            sb.Append(nwst.DescriptionTag);
                         }
                         i++;
                     }
@@ -512,9 +511,9 @@ namespace CalsaRia
                 if (actsBoxList != null)
                 {
                     int i = 1;
-                    foreach (ActsBox temp in actsBoxList)
+                    foreach (ActsBox acts in actsBoxList)
                     {
-                        if (temp != null)
+                        if (acts != null)
                         {
                             //タイトル
                             string actsTag = "";
@@ -529,7 +528,7 @@ namespace CalsaRia
                             sb.AppendLine(CommonDescriptionUtil.ConvertSectionString(actsTag, true));
 
                             //諸情報
-                            sb.Append(temp.DescriptionTag);
+                            sb.Append(acts.DescriptionTag);
 						
                         }
                         i++;
@@ -553,12 +552,12 @@ namespace CalsaRia
                 List<NwstBox> nwstBoxList = (List<NwstBox>)GetDeserializedData(ContainerID.CTID_WFTUTIL_NWST, typeof(List<NwstBox>));
                 if (nwstBoxList != null)
                 {
-                    foreach (NwstBox temp in nwstBoxList)
+                    foreach (NwstBox nwst in nwstBoxList)
                     {
-                        if (temp != null)
+                        if (nwst != null)
                         {
                             sb.AppendLine(Resources.COMMON_Other_SectionLine);
-                            sb.Append(temp.DescriptionData);
+                            sb.Append(nwst.DescriptionData);
                         }
                     }
                 }
@@ -567,12 +566,12 @@ namespace CalsaRia
                 List<ActsBox> actsBoxList = (List<ActsBox>)GetDeserializedData(ContainerID.CTID_WFTUTIL_ACTS, typeof(List<ActsBox>));
                 if (actsBoxList != null)
                 {
-                    foreach (ActsBox temp in actsBoxList)
+                    foreach (ActsBox acts in actsBoxList)
                     {
-                        if (temp != null)
+                        if (acts != null)
                         {
                             sb.AppendLine(Resources.COMMON_Other_SectionLine);
-                            sb.Append(temp.DescriptionData);
+                            sb.Append(acts.DescriptionData);
                         }
                     }
                 }

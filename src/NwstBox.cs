@@ -43,16 +43,13 @@ namespace CalsaRia
             Nmtd = NETWORK_AVAILABLE_TRANS_METHOD_N.NETWORK_AVAILABLE_TRANS_METHOD_LAN;
 
             // NwstBox下層用: IPv4ボックスセット
-            Ipv4Box ipv4Box = new Ipv4Box();
-            SetNewData(ContainerID.CID_IPV4, ipv4Box);
+            SetNewData(ContainerID.CID_IPV4, new Ipv4Box());
 
             // NwstBox下層用: IPv6ボックスセット
-            Ipv6Box ipv6Box = new Ipv6Box();
-            SetNewData(ContainerID.CID_IPV6, ipv6Box);
+            SetNewData(ContainerID.CID_IPV6, new Ipv6Box());
 
             // NwstBox下層用: WsetBoxセット
-            WsetBox wsetBox = new WsetBox();
-            SetNewData(ContainerID.CID_WSET, wsetBox);
+            SetNewData(ContainerID.CID_WSET, new WsetBox());
 
         }
 
@@ -69,16 +66,13 @@ namespace CalsaRia
 
 
             // NwstBox下層用: IPv4ボックスセット
-            Ipv4Box ipv4Box = new Ipv4Box(source.Ipv4);
-            SetNewData(ContainerID.CID_IPV4, ipv4Box);
+            SetNewData(ContainerID.CID_IPV4, new Ipv4Box(source.Ipv4));
 
             // NwstBox下層用: IPv6ボックスセット
-            Ipv6Box ipv6Box = new Ipv6Box(source.Ipv6);
-            SetNewData(ContainerID.CID_IPV6, ipv6Box);
+            SetNewData(ContainerID.CID_IPV6, new Ipv6Box(source.Ipv6));
 
             // NwstBox下層用: WsetBoxセット
-            WsetBox wsetBox = new WsetBox(source.Wset);
-            SetNewData(ContainerID.CID_WSET, wsetBox);
+            SetNewData(ContainerID.CID_WSET, new WsetBox(source.Wset));
 
         }
 
@@ -452,7 +446,7 @@ namespace CalsaRia
 
 
         /// <summary>
-        /// Two nulls throw here, since DescriptionData is read on both boxes.
+        /// A null argument throws here, since DescriptionData is read on both boxes.
         /// </summary>
         public static bool IsMatchBox(NwstBox box1, NwstBox box2)
         {
