@@ -104,12 +104,13 @@ namespace com.canon.eos
         /// </summary>
         public List<Dictionary<string, object>> getDetectCameraList()
         {
+            return initialized ? DetectList(ListCameraFiles()) : new List<Dictionary<string, object>>();
+        }
+
+        private static List<Dictionary<string, object>> DetectList(List<string> paths)
+        {
             List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
-            if (!initialized)
-            {
-                return list;
-            }
-            foreach (string path in ListCameraFiles())
+            foreach (string path in paths)
             {
                 SimulatedCameraFile file = SimulatedCameraFile.Load(path);
                 if (file == null)
@@ -198,7 +199,7 @@ namespace com.canon.eos
                 return;
             }
             cameraFiles = files;
-            Raise(EOSEvent.EventID.CAMERADETECT, getDetectCameraList());
+            Raise(EOSEvent.EventID.CAMERADETECT, DetectList(files));
             EOSCamera lost = connectedCamera;
             if (lost != null && cameras.Any(c => c.Value == lost && !files.Contains(c.Key)))
             {
